@@ -1,0 +1,64 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+
+[RequireComponent(typeof(Slider))]
+public class BindSlider : MonoBehaviour, IBinder<float>
+{
+    private Slider _slider;
+    private Action _unbindAction;
+
+    public Dictionary<Property<float>, Action<float>> BindingProperties { get; set; }
+
+    private void Awake()
+    {
+        _slider = GetComponent<Slider>();
+    }
+
+    /// <summary>
+    /// Expects at least two properties: [0] drives value and [1] drives maxValue. Value is set
+    /// before maxValue, so it is clamped to the old maximum. For example, with maxValue 1, a start
+    /// of 5 and a max of 10, the value becomes 1.
+    /// </summary>
+    public void BindData(params Property<float>[] properties)
+    {
+        properties[0].OnValueChanged += StartValueOnOnValueChanged;
+        properties[1].OnValueChanged += MaxValueOnOnValueChanged;
+        _unbindAction = () =>
+        {
+            properties[0].OnValueChanged -= StartValueOnOnValueChanged;
+            properties[1].OnValueChanged -= MaxValueOnOnValueChanged;
+        };
+        if (BindingProperties == null)
+        {
+            BindingProperties = new Dictionary<Property<float>, Action<float>>();
+        }
+        // Only the value property is recorded. Add throws if the same property is bound twice.
+        BindingProperties.Add(properties[0], StartValueOnOnValueChanged);
+        _slider.value = properties[0].Value;
+        _slider.maxValue = properties[1].Value;
+    }
+
+
+    /// <summary>
+    /// Detaches only the properties from the most recent BindData call.
+    /// </summary>
+    public void UnbindData()
+    {
+        if (_unbindAction != null)
+        {
+            _unbindAction();
+        }
+    }
+
+    private void MaxValueOnOnValueChanged(float f)
+    {
+        _slider.maxValue = f;
+    }
+
+    private void StartValueOnOnValueChanged(float f)
+    {
+        _slider.value = f;
+    }
+}

@@ -1,0 +1,48 @@
+using UnityEngine;
+
+namespace GameAction
+{
+    /// <summary>
+    /// Offers the stored-XP dialog and finishes when that window closes.
+    /// </summary>
+    public class ShowXPDialogWindow : GameAction
+    {
+        private const string key = "TakeXPDialogWindow";
+
+        private DialogWindow openedWindow = null;
+
+        public override void Execute()
+        {
+            base.Execute();
+            // Zero or negative stored XP skips the dialog and finishes at once.
+            if (Game.StoredXp > 0)
+            {
+                openedWindow = WindowManager.Instance.OpenDialogWindow(key);
+                if (openedWindow != null)
+                {
+                    // The subscription is never removed, so this handler stays attached to the
+                    // window manager.
+                    WindowManager.Instance.OnWindowClosed += OnWindowClosed;
+                }
+            }
+            else
+            {
+                Finish();
+            }
+        }
+
+        private void OnWindowClosed(Window window)
+        {
+            if (window == openedWindow)
+            {
+                Finish();
+            }
+        }
+
+        public override void FastFinish()
+        {
+            WindowManager.Instance.CloseWindow(openedWindow);
+            base.FastFinish();
+        }
+    }
+}
