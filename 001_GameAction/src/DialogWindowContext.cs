@@ -22,7 +22,7 @@ public class DialogWindowContext : WindowContext
 
 	public Func<Window, bool> OnDiscard { get; private set; }
 
-	public DialogWindowContext(string question, string description, string acceptButtonText, string discardButtonText, Func<Window, bool> onAccept, Func<Window, bool> onDiscard)
+	public DialogWindowContext(string question, string description, string acceptButtonText, string discardButtonText, Func<Window, bool> onAccept, Func<Window, bool> onDiscard = null)
 	{
 		Question = question;
 		Description = description;

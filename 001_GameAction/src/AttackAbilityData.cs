@@ -1,0 +1,6 @@
+public class AttackAbilityData : AbilityData
+{
+    public float Damage { get; set; }
+
+    public float DamageRadius { get; set; }
+}

@@ -1,0 +1,7 @@
+public enum BigZillaState
+{
+    OnGround,
+    GoInGround,
+    InGround,
+    GoOnGround
+}

@@ -1,0 +1,4 @@
+public class CollisionDamageAbilityData : AbilityData
+{
+    public float Damage { get; set; }
+}

@@ -1,0 +1,9 @@
+namespace GameAction
+{
+    public enum GameActionState
+    {
+        notStarted,
+        executing,
+        paused
+    }
+}

@@ -1,0 +1,8 @@
+// Main is 0, the state a city run starts in.
+public enum GameState
+{
+    Main,
+    ReturnOffer,
+    End,
+    Return
+}

@@ -1,0 +1,8 @@
+public enum HelicopterAiState
+{
+    GoToPlayer,
+    AttackPlayerMachineGun,
+    Reposition,
+    AttackPlayerRocketGun,
+    Return
+}

@@ -1,0 +1,6 @@
+public interface IAbilityController
+{
+    Ability GetAbility(string id);
+
+    void InitiliazeAbilities();
+}

@@ -1,0 +1,6 @@
+// MMusic's playlist keys: the nest's and the city's music.
+public enum MusicType
+{
+    Menu,
+    City
+}

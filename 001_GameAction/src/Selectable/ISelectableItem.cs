@@ -1,0 +1,11 @@
+namespace Selectable
+{
+    public interface ISelectableItem
+    {
+        SelectableItemType SelectionType { get; }
+
+        void OnSelected();
+
+        void OnDeselected();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Selectable
+{
+    public interface ISelectionController
+    {
+        event Action<ISelectableItem> OnSelectionChanged;
+
+        void ChangeSelection(ISelectableItem newSelected);
+    }
+}

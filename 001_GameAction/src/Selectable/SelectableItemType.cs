@@ -1,0 +1,8 @@
+namespace Selectable
+{
+    public enum SelectableItemType
+    {
+        defaultSelection = 0,
+        nullSelection = 1
+    }
+}

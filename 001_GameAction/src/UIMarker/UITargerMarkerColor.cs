@@ -1,0 +1,12 @@
+namespace UIMarker
+{
+    public enum UITargerMarkerColor
+    {
+        blue,
+        red,
+        yellow,
+        orange,
+        green,
+        player
+    }
+}

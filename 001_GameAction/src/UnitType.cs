@@ -1,0 +1,9 @@
+public enum UnitType
+{
+    RifleSoldier,
+    BazookaSoldier,
+    Tank,
+    Helicopter,
+    Hulk,
+    Building
+}

@@ -1,0 +1,59 @@
+// Stand-in for the Unity engine: the host (player loop driver used by the start and the tests).
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public static class Host
+    {
+        public static event Action Resetting;
+
+        public static event Action FixedStepDone;
+
+        public static event Action FrameUpdated;
+
+        public static event Action FrameEnded;
+
+        public static IEnumerable<GameObject> AllObjects { get { return Engine.All.ToArray(); } }
+
+        public static void Reset(string persistentDataPath = null)
+        {
+            foreach (GameObject go in Engine.All.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    Object.DestroyImmediate(go);
+                }
+            }
+            Engine.Clear();
+            Resources.Clear();
+            SceneManager.Clear();
+            Time.Clear();
+            if (persistentDataPath != null)
+            {
+                Application.persistentDataPath = persistentDataPath;
+            }
+            PlayerPrefs.Unload();
+            Resetting?.Invoke();
+        }
+
+        public static void RegisterScene(string name, string jsonPath) { SceneManager.Register(name, jsonPath); }
+
+        public static void Frame() { Engine.RunFrame(FixedStepDone, FrameUpdated, FrameEnded); }
+
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / Time.Step - 0.001f);
+            for (int i = 0; i < frames; i++)
+            {
+                Frame();
+            }
+        }
+
+        public static GameObject FindActive(string name) { return Engine.All.LastOrDefault(g => g.activeInHierarchy && g.name == name); }
+
+        public static void Shutdown() { PlayerPrefs.Save(); }
+    }
+}
