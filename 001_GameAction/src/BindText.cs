@@ -10,6 +10,7 @@ public class BindText : MonoBehaviour, IBinder<object>
     private Text _textComponent;
     [SerializeField]
     private string _formatString = "{0}";
+    private Action _unbindAction;
 
     public Dictionary<Property<object>, Action<object>> BindingProperties { get; set; }
 
@@ -22,13 +23,25 @@ public class BindText : MonoBehaviour, IBinder<object>
         {
             properties[i].OnValueChanged += OnOnValueChanged;
         }
+        _unbindAction = () =>
+        {
+            for (int i = 0; i < properties.Length; i++)
+            {
+                properties[i].OnValueChanged -= OnOnValueChanged;
+            }
+        };
     }
 
     private void OnOnValueChanged(object obj)
     {
+        _textComponent.text = string.Format(_formatString, obj);
     }
 
     public void UnbindData()
     {
+        if (_unbindAction != null)
+        {
+            _unbindAction();
+        }
     }
 }

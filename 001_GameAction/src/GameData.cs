@@ -275,7 +275,7 @@ public class GameData
                 PlayerLevel++;
                 AbilityPoints++;
 
-                MediatorUnityAnalytics.SendEvent("Level_Up_" + PlayerLevel + 1, null, false);
+                MediatorUnityAnalytics.SendEvent("Level_Up_" + (PlayerLevel + 1), null, false);
             }
         }
     }

@@ -25,6 +25,7 @@ public class InitGame : MonoBehaviour
     {
         Screen.sleepTimeout = SleepTimeout.NeverSleep;
         Languages.Init();
+        GameData.SyncWithRemoteSettings();
 
         MediatorUnityAnalytics.SendEvent("open_game", null);
 

@@ -95,5 +95,6 @@ public class SettingsWindow : Window
 
     public void OnChangeGraphicSettings(int val)
     {
+        GTAQualitySettingsParams.SavedQualitySetting = val;
     }
 }

@@ -215,13 +215,13 @@ public class VaultWindow : Window
 
         // Passing true to GetComponentInChildren also finds the label on an inactive up-button,
         // which is hidden while there are no points.
-        _speedButton.GetComponentInChildren<Text>().text = GameData.Instance.SpeedAbility.ToString();
+        _speedButton.GetComponentInChildren<Text>(true).text = GameData.Instance.SpeedAbility.ToString();
         _upSpeedButton.GetComponentInChildren<Text>(true).text = GameData.Instance.SpeedAbility.ToString();
 
-        _heightButton.GetComponentInChildren<Text>().text = GameData.Instance.HeightAbility.ToString();
+        _heightButton.GetComponentInChildren<Text>(true).text = GameData.Instance.HeightAbility.ToString();
         _upHeightButton.GetComponentInChildren<Text>(true).text = GameData.Instance.HeightAbility.ToString();
 
-        _resistanceButton.GetComponentInChildren<Text>().text = GameData.Instance.ResistanceAbility.ToString();
+        _resistanceButton.GetComponentInChildren<Text>(true).text = GameData.Instance.ResistanceAbility.ToString();
         _upResistanceButton.GetComponentInChildren<Text>(true).text = GameData.Instance.ResistanceAbility.ToString();
 
         // Hidden at zero points; the text is still refreshed so it is current when shown.

@@ -35,6 +35,7 @@ namespace GameAction
         {
             if (window == openedWindow)
             {
+                Game.ApplyStoredXP();
                 Finish();
             }
         }

@@ -54,6 +54,17 @@ namespace UnityEngine
 
         public static GameObject FindActive(string name) { return Engine.All.LastOrDefault(g => g.activeInHierarchy && g.name == name); }
 
-        public static void Shutdown() { PlayerPrefs.Save(); }
+        // The application quits: every object is destroyed (OnDisable, OnDestroy), then PlayerPrefs are saved.
+        public static void Shutdown()
+        {
+            foreach (GameObject go in Engine.All.ToArray())
+            {
+                if (go && go.transform.parent == null)
+                {
+                    Object.DestroyImmediate(go);
+                }
+            }
+            PlayerPrefs.Save();
+        }
     }
 }
