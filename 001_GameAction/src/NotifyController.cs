@@ -1,3 +1,4 @@
+// Schedules the game's local notifications; the device's notification service is a stand-in that prints what is scheduled.
 using UnityEngine;
 
 public static class NotifyController
