@@ -190,6 +190,8 @@ public class VaultWindow : Window
     private void OnClosedWindow(Window window)
     {
         UpdateButtons();
+        UpdateLevelText();
+        UpdateLevelSliderValue(false);
     }
 
     private void UpdateMapButton()

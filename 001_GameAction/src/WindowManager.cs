@@ -468,6 +468,7 @@ public class WindowManager : MonoBehaviour, IWindowManager
 
     public bool AcceptXPCallback(Window window)
     {
+        Game.ApplyStoredXP();
         return true;
     }
 
