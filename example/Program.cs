@@ -109,7 +109,7 @@ public static class Program
         Console.WriteLine(name + ": active");
         foreach (var text in target.GetComponentsInChildren<Text>())
         {
-            Console.WriteLine("  " + text.name + " text: " + text.text);
+            Console.WriteLine("  " + text.name + " text: " + text.text + (text.font ? " font " + text.font.name : ""));
         }
         foreach (var slider in target.GetComponentsInChildren<Slider>())
         {

@@ -1,0 +1,116 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+// Issue 6: the army of Level1, its spawn points, pool and reserve, and its AI.
+public class ArmyTest : GameTest
+{
+    private static EnemyGenerator Generator
+    {
+        get { return Active("EnemyGenerator").GetComponent<EnemyGenerator>(); }
+    }
+
+    private static EnemyUnit[] Spawned(string point)
+    {
+        return Active(point).GetComponentsInChildren<EnemyUnit>();
+    }
+
+    [Fact]
+    public void ArmySpawnsHurtsThePlayerAndKilledUnitsGoBackToThePool()
+    {
+        RewardTest.LoadCity();
+        Do("wait 1");
+        Assert.InRange(Spawned("SpawnPointA").Length, 1, 5);
+        float health = Game.PlayerHealth.CurrentHealth;
+        Game.Player.transform.position = Active("SpawnPointA").transform.position + new Vector3(0, 0, 40);
+        Do("wait 10");
+        Assert.True(Game.PlayerHealth.CurrentHealth < health);
+
+        var unit = RewardTest.BringUnitToPlayer();
+        int reserve = Generator.GetRemainingCount(unit.UnitType);
+        Do("click AttackButton");
+        Do("wait 0.5");
+        Assert.False(unit.gameObject.activeSelf);
+        Assert.Equal(reserve - 1, Generator.GetRemainingCount(unit.UnitType));
+        Assert.Same(unit, Generator.PullUnit(unit.UnitType));
+    }
+
+    [Fact]
+    public void DelayedPointKeepsItsLimitsAndKillsSpendTheReserve()
+    {
+        RewardTest.LoadCity();
+        Do("wait 3");
+        var spawned = Spawned("SpawnPointA");
+        Assert.Equal(5, spawned.Length);
+        var caps = new Dictionary<UnitType, int> { { UnitType.RifleSoldier, 5 }, { UnitType.BazookaSoldier, 2 }, { UnitType.Tank, 1 }, { UnitType.Helicopter, 2 }, { UnitType.Hulk, 2 } };
+        Assert.All(spawned.GroupBy(u => u.UnitType), g => Assert.True(g.Count() <= caps[g.Key]));
+
+        var unit = RewardTest.BringUnitToPlayer();
+        Do("click AttackButton");
+        Do("wait 3");
+        Assert.Equal(4, Spawned("SpawnPointA").Length);
+
+        int tanks = Generator.GetRemainingCount(UnitType.Tank);
+        Assert.Equal(GameData.Instance.GetUnitCountOnLevel(UnitType.Tank) / 2 - (unit.UnitType == UnitType.Tank ? 1 : 0), tanks);
+        for (int i = 0; i < tanks; i++)
+        {
+            var tank = Generator.PullUnit(UnitType.Tank);
+            tank.AddHealth(tank.MaxHealth);
+            tank.gameObject.SetActive(true);
+            tank.TakeDamage(tank.MaxHealth);
+        }
+        Assert.Equal(0, Generator.GetRemainingCount(UnitType.Tank));
+        Assert.Null(Generator.PullUnit(UnitType.Tank));
+    }
+
+    [Fact]
+    public void TriggerPointSpawnsWhileThePlayerIsInsideAndResetsWhenHeLeaves()
+    {
+        RewardTest.LoadCity();
+        var point = Active("SpawnPointB");
+        Do("wait 1");
+        Assert.Empty(Spawned("SpawnPointB"));
+        Game.Player.transform.position = point.transform.position;
+        Do("wait 1");
+        var spawned = Spawned("SpawnPointB");
+        Assert.InRange(spawned.Length, 1, 5);
+        var reserve = spawned.Select(u => Generator.GetRemainingCount(u.UnitType)).ToArray();
+
+        Game.Player.transform.position = new Vector3(0, 0, -30);
+        Do("wait 0.5");
+        Assert.Empty(Spawned("SpawnPointB"));
+        Assert.All(spawned, u => Assert.False(u.gameObject.activeSelf));
+        Assert.Equal(reserve, spawned.Select(u => Generator.GetRemainingCount(u.UnitType)).ToArray());
+
+        Game.Player.transform.position = point.transform.position;
+        Do("wait 1");
+        Assert.NotEmpty(Spawned("SpawnPointB"));
+    }
+
+    [Fact]
+    public void HelicopterUsesMachineGunThenRocketsThenReturnsToThePool()
+    {
+        RewardTest.LoadCity();
+        Do("wait 1");
+        var helicopter = Spawned("SpawnPointA").First(u => u.UnitType == UnitType.Helicopter);
+        var ground = helicopter.transform.position;
+        Game.Player.transform.position = new Vector3(ground.x, 0, ground.z + 30);
+        var state = typeof(HelicopterAIController).GetField("_state", BindingFlags.Instance | BindingFlags.NonPublic);
+        var ai = helicopter.GetComponent<HelicopterAIController>();
+        var states = new List<HelicopterAiState> { (HelicopterAiState)state.GetValue(ai) };
+        for (int i = 0; i < 3000 && helicopter.gameObject.activeSelf; i++)
+        {
+            Host.Frame();
+            var now = (HelicopterAiState)state.GetValue(ai);
+            if (now != states.Last())
+            {
+                states.Add(now);
+            }
+        }
+        Assert.Equal(new[] { HelicopterAiState.GoToPlayer, HelicopterAiState.AttackPlayerMachineGun, HelicopterAiState.AttackPlayerRocketGun, HelicopterAiState.Return }, states);
+        Assert.False(helicopter.gameObject.activeSelf);
+        Assert.False(helicopter.IsDead);
+    }
+}
