@@ -102,6 +102,8 @@ public class EndOfRunTest : GameTest, IDisposable
         Do("click ReturnToVaultAcceptButton");
         Assert.NotNull(Active("OneButtonDialogWindow"));
         Do("click OneButtonAcceptButton");
+        Do("wait 0.1");
+        Assert.Null(Active("OneButtonDialogWindow"));
         Do("click ReturnToVaultDiscardButton");
         Assert.Equal(GameState.Return, Game.Instance.CurrentState);
         Do("click PauseButton");
