@@ -5,8 +5,15 @@ using UnityEngine;
 using Xunit;
 
 // Issue 6: the army of Level1, its spawn points, pool and reserve, and its AI.
-public class ArmyTest : GameTest
+public class ArmyTest : GameTest, System.IDisposable
 {
+    // The run's stored energy and XP are statics that outlive a scene: leave them as a fresh process has them.
+    public void Dispose()
+    {
+        Game.StoredEnergy = 0;
+        Game.StoredXp = 0;
+    }
+
     private static EnemyGenerator Generator
     {
         get { return Active("EnemyGenerator").GetComponent<EnemyGenerator>(); }

@@ -4,15 +4,21 @@ using UnityEngine;
 using Xunit;
 
 // Issue 5: rewards and damage in the city (Level1 with its tutorial steps completed, so no hint pauses the game).
-public class RewardTest : GameTest
+public class RewardTest : GameTest, System.IDisposable
 {
+    // The run's stored energy and XP are statics that outlive a scene: leave them as a fresh process has them.
+    public void Dispose()
+    {
+        Game.StoredEnergy = 0;
+        Game.StoredXp = 0;
+    }
+
     internal static void LoadCity()
     {
         foreach (var id in new[] { "HealthTutorial", "ElectrostationMarkerTutorial", "BuildingTutorial", "ArmyTutorial", "ArmyTutorial2", "RageTutorial", "RageMaxTutorial", "EnergyTutorial", "InGroundTutorial", "ReturnToVaultTutorial" })
         {
             PlayerPrefs.SetInt(id + "_Completed", 1);
         }
-        // The run's stored energy and XP are statics that outlive a scene, as in a fresh process they start at zero.
         Game.StoredEnergy = 0;
         Game.StoredXp = 0;
         UnityEngine.SceneManagement.SceneManager.LoadScene("Level1");
