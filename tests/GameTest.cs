@@ -10,6 +10,9 @@ public abstract class GameTest
 {
     protected GameTest()
     {
+        // A city run's figures are static in Game and would outlive the previous test's scenes.
+        Game.StoredEnergy = 0f;
+        Game.StoredXp = 0;
         Program.Boot(Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N")));
     }
 
