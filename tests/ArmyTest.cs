@@ -5,15 +5,8 @@ using UnityEngine;
 using Xunit;
 
 // Issue 6: the army of Level1, its spawn points, pool and reserve, and its AI.
-public class ArmyTest : GameTest, System.IDisposable
+public class ArmyTest : GameTest
 {
-    // The run's stored energy and XP are statics that outlive a scene: leave them as a fresh process has them.
-    public void Dispose()
-    {
-        Game.StoredEnergy = 0;
-        Game.StoredXp = 0;
-    }
-
     private static EnemyGenerator Generator
     {
         get { return Active("EnemyGenerator").GetComponent<EnemyGenerator>(); }
@@ -27,7 +20,7 @@ public class ArmyTest : GameTest, System.IDisposable
     [Fact]
     public void ArmySpawnsHurtsThePlayerAndKilledUnitsGoBackToThePool()
     {
-        RewardTest.LoadCity();
+        StartCity();
         Do("wait 1");
         Assert.InRange(Spawned("SpawnPointA").Length, 1, 5);
         float health = Game.PlayerHealth.CurrentHealth;
@@ -47,7 +40,7 @@ public class ArmyTest : GameTest, System.IDisposable
     [Fact]
     public void DelayedPointKeepsItsLimitsAndKillsSpendTheReserve()
     {
-        RewardTest.LoadCity();
+        StartCity();
         Do("wait 3");
         var spawned = Spawned("SpawnPointA");
         Assert.Equal(5, spawned.Length);
@@ -75,7 +68,7 @@ public class ArmyTest : GameTest, System.IDisposable
     [Fact]
     public void TriggerPointSpawnsWhileThePlayerIsInsideAndResetsWhenHeLeaves()
     {
-        RewardTest.LoadCity();
+        StartCity();
         var point = Active("SpawnPointB");
         Do("wait 1");
         Assert.Empty(Spawned("SpawnPointB"));
@@ -99,7 +92,7 @@ public class ArmyTest : GameTest, System.IDisposable
     [Fact]
     public void HelicopterUsesMachineGunThenRocketsThenReturnsToThePool()
     {
-        RewardTest.LoadCity();
+        StartCity();
         Do("wait 1");
         var helicopter = Spawned("SpawnPointA").First(u => u.UnitType == UnitType.Helicopter);
         var ground = helicopter.transform.position;

@@ -5,26 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class CityTest : GameTest, IDisposable
+public class CityTest : GameTest
 {
-    // The run's stored figures are static and outlive the scene, as the game means: they must not reach the next test.
-    public void Dispose()
-    {
-        Game.StoredEnergy = 0f;
-        Game.StoredXp = 0;
-    }
-
-    // Level1 for a player who has seen every tutorial step, so the whole HUD shows and no hint window pauses the run.
-    public static void StartCity()
-    {
-        foreach (var step in new[] { "HealthTutorial", "ElectrostationMarkerTutorial", "BuildingTutorial", "ArmyTutorial", "ArmyTutorial2", "RageTutorial", "RageMaxTutorial", "EnergyTutorial", "InGroundTutorial", "ReturnToVaultTutorial" })
-        {
-            PlayerPrefs.SetInt(step + "_Completed", 1);
-        }
-        SceneManager.LoadScene("Level1");
-        Host.Frame();
-    }
-
     private static float Health(string name)
     {
         return Active(name).GetComponent<DestructibleObject>().CurrentHealth;

@@ -6,14 +6,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class EndOfRunTest : GameTest, IDisposable
+public class EndOfRunTest : GameTest
 {
-    public void Dispose()
-    {
-        Game.StoredEnergy = 0f;
-        Game.StoredXp = 0;
-    }
-
     // The player starts inside the end trigger: it walks out, then turns back into it.
     private static void WalkOutAndBackIntoTheEndTrigger()
     {
@@ -27,7 +21,7 @@ public class EndOfRunTest : GameTest, IDisposable
     [Fact]
     public void TheEndTriggerOffersTheWayHomeWhileTimeStandsStillAndAcceptGoesToTheNest()
     {
-        CityTest.StartCity();
+        StartCity();
         Do("wait 2");
         WalkOutAndBackIntoTheEndTrigger();
         Assert.NotNull(Active("EndGameDialogWindow"));
@@ -61,7 +55,7 @@ public class EndOfRunTest : GameTest, IDisposable
     [Fact]
     public void TheEndTriggerIsIgnoredInTheFirstTwoSeconds()
     {
-        CityTest.StartCity();
+        StartCity();
         Do("wait 3");
         Assert.Null(Active("EndGameDialogWindow"));
         Assert.Equal(GameState.Main, Game.Instance.CurrentState);
@@ -70,7 +64,7 @@ public class EndOfRunTest : GameTest, IDisposable
     [Fact]
     public void TheQuickReturnShowsAnyStoredEnergyAsAtLeastOnePercent()
     {
-        CityTest.StartCity();
+        StartCity();
         Game.StoredEnergy = GameData.Instance.GetRequiredEnergyCount(2) * 0.004f;
         var some = WindowManager.Instance.ShowQuickEndGameDialogWindow();
         Game.StoredEnergy = 0f;
@@ -84,7 +78,7 @@ public class EndOfRunTest : GameTest, IDisposable
     [Fact]
     public void WithoutAVideoTheWaysHomeShowNoInternetAndTheRunGoesOn()
     {
-        CityTest.StartCity();
+        StartCity();
         Do("axis Horizontal 0.316");
         Do("axis Vertical 1");
         Do("wait 12");

@@ -21,6 +21,21 @@ public abstract class GameTest
         Program.Execute(command);
     }
 
+    // Level1 for a player who has completed the given tutorial steps, by default every city step, so no hint window pauses the run.
+    protected static void StartCity(params string[] completed)
+    {
+        if (completed.Length == 0)
+        {
+            completed = new[] { "HealthTutorial", "ElectrostationMarkerTutorial", "BuildingTutorial", "ArmyTutorial", "ArmyTutorial2", "RageTutorial", "RageMaxTutorial", "EnergyTutorial", "InGroundTutorial", "ReturnToVaultTutorial" };
+        }
+        foreach (var step in completed)
+        {
+            PlayerPrefs.SetInt(step + "_Completed", 1);
+        }
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Level1");
+        Host.Frame();
+    }
+
     protected static GameObject Active(string name)
     {
         return Host.FindActive(name);

@@ -12,12 +12,7 @@ public class MarkerTest : GameTest
 
     private static void City()
     {
-        foreach (var id in new[] { "HealthTutorial", "ElectrostationMarkerTutorial", "BuildingTutorial", "ArmyTutorial", "ArmyTutorial2", "RageTutorial", "RageMaxTutorial", "EnergyTutorial" })
-        {
-            PlayerPrefs.SetInt(id + "_Completed", 1);
-        }
-        SceneManager.LoadScene("Level1");
-        Host.Frame();
+        StartCity("HealthTutorial", "ElectrostationMarkerTutorial", "BuildingTutorial", "ArmyTutorial", "ArmyTutorial2", "RageTutorial", "RageMaxTutorial", "EnergyTutorial");
         Do("wait 0.1");
     }
 

@@ -4,27 +4,8 @@ using UnityEngine;
 using Xunit;
 
 // Issue 5: rewards and damage in the city (Level1 with its tutorial steps completed, so no hint pauses the game).
-public class RewardTest : GameTest, System.IDisposable
+public class RewardTest : GameTest
 {
-    // The run's stored energy and XP are statics that outlive a scene: leave them as a fresh process has them.
-    public void Dispose()
-    {
-        Game.StoredEnergy = 0;
-        Game.StoredXp = 0;
-    }
-
-    internal static void LoadCity()
-    {
-        foreach (var id in new[] { "HealthTutorial", "ElectrostationMarkerTutorial", "BuildingTutorial", "ArmyTutorial", "ArmyTutorial2", "RageTutorial", "RageMaxTutorial", "EnergyTutorial", "InGroundTutorial", "ReturnToVaultTutorial" })
-        {
-            PlayerPrefs.SetInt(id + "_Completed", 1);
-        }
-        Game.StoredEnergy = 0;
-        Game.StoredXp = 0;
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Level1");
-        Host.Frame();
-    }
-
     // A spawned soldier or tank, brought to stand 6 m in front of the player, away from the rest of the army.
     internal static EnemyUnit BringUnitToPlayer()
     {
@@ -50,7 +31,7 @@ public class RewardTest : GameTest, System.IDisposable
     [Fact]
     public void KillBuildingPropAndPowerPlantRewardThePlayerAndDeathOffersARestore()
     {
-        LoadCity();
+        StartCity();
         Do("wait 1");
         var unit = BringUnitToPlayer();
         Do("click AttackButton");
@@ -89,7 +70,7 @@ public class RewardTest : GameTest, System.IDisposable
     [Fact]
     public void DamageIsReducedByResistanceAndBlockedUndergroundAndInRage()
     {
-        LoadCity();
+        StartCity();
         var health = Game.PlayerHealth;
         Do("menu Player Test damage");
         Assert.Equal(health.MaxHealth - 100f * (1f - GameData.Instance.GetDamageResistance()), health.CurrentHealth, 3);
@@ -122,7 +103,7 @@ public class RewardTest : GameTest, System.IDisposable
     [Fact]
     public void StoredEnergyIsClampedToTheMaxAndTheMainPlantOffersTheReturn()
     {
-        LoadCity();
+        StartCity();
         Do("menu PowerPlantSmall Destroy");
         Do("menu PowerPlantMain Destroy");
         Assert.Equal(Game.PlayerHealth.MaxEnergy, Game.StoredEnergy);
@@ -135,7 +116,7 @@ public class RewardTest : GameTest, System.IDisposable
     [Fact]
     public void GivingUpCostsThePenaltyAndAcceptingWithoutAVideoSaysNoInternet()
     {
-        LoadCity();
+        StartCity();
         Do("menu SmallHouse Destroy");
         Do("menu PowerPlantSmall Destroy");
         float energy = Game.StoredEnergy;

@@ -21,7 +21,7 @@ public class ToolsTest : GameTest
     [Fact]
     public void ContextMenusDebugToolsAndBindersWorkInTheCity()
     {
-        CityTest.StartCity();
+        StartCity();
         var block = Active("RoadBlock").transform;
 
         Do("menu CarsGenerator PlaceCars");

@@ -13,16 +13,6 @@ public class TutorialTest : GameTest
         Program.Boot(Application.persistentDataPath);
     }
 
-    private static void CityWithHintsDone(params string[] completed)
-    {
-        foreach (var id in completed)
-        {
-            PlayerPrefs.SetInt(id + "_Completed", 1);
-        }
-        SceneManager.LoadScene("Level1");
-        Host.Frame();
-    }
-
     [Fact]
     public void FirstCityShowsHintsInTurnAndTheNestRevealsItsPartsAsStepsStart()
     {
@@ -81,7 +71,7 @@ public class TutorialTest : GameTest
     [Fact]
     public void QueueKeepsOneCopyOfAKnownOpenStepAndRemoveTakesItOffWithoutStoppingTheRunningOne()
     {
-        CityWithHintsDone("HealthTutorial", "ElectrostationMarkerTutorial");
+        StartCity("HealthTutorial", "ElectrostationMarkerTutorial");
         var tutorial = Tutorial.Instance;
         tutorial.AddTutorial("BuildingTutorial");
         Do("wait 0.1");
@@ -112,7 +102,7 @@ public class TutorialTest : GameTest
     [Fact]
     public void ForcedStepsStartAtOnceTogetherAndEachWindowShowsOnce()
     {
-        CityWithHintsDone("HealthTutorial", "ElectrostationMarkerTutorial");
+        StartCity("HealthTutorial", "ElectrostationMarkerTutorial");
         Host.AllObjects.First(o => o.name == "TestTutorial").SetActive(true);
         Do("wait 1.9");
         Assert.Null(Active("AttackButton"));
