@@ -20,13 +20,7 @@ namespace UnityEngine
 
         public static void Reset(string persistentDataPath = null)
         {
-            foreach (GameObject go in Engine.All.ToArray())
-            {
-                if (go.transform.parent == null)
-                {
-                    Object.DestroyImmediate(go);
-                }
-            }
+            DestroyAll();
             Engine.Clear();
             Resources.Clear();
             SceneManager.Clear();
@@ -57,6 +51,13 @@ namespace UnityEngine
         // The application quits: every object is destroyed (OnDisable, OnDestroy), then PlayerPrefs are saved.
         public static void Shutdown()
         {
+            DestroyAll();
+            PlayerPrefs.Save();
+        }
+
+        // Every root still alive is destroyed with its children (OnDisable, OnDestroy run).
+        private static void DestroyAll()
+        {
             foreach (GameObject go in Engine.All.ToArray())
             {
                 if (go && go.transform.parent == null)
@@ -64,7 +65,6 @@ namespace UnityEngine
                     Object.DestroyImmediate(go);
                 }
             }
-            PlayerPrefs.Save();
         }
     }
 }

@@ -3,29 +3,13 @@ namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
-        private Vector2 _anchorMin = new Vector2(0.5f, 0.5f);
-        private Vector2 _anchorMax = new Vector2(0.5f, 0.5f);
-        private Vector2 _pivot = new Vector2(0.5f, 0.5f);
-
         internal RectTransform() { }
 
-        public Vector2 anchorMin
-        {
-            get { return _anchorMin; }
-            set { _anchorMin = value; }
-        }
+        public Vector2 anchorMin { get; set; } = new Vector2(0.5f, 0.5f);
 
-        public Vector2 anchorMax
-        {
-            get { return _anchorMax; }
-            set { _anchorMax = value; }
-        }
+        public Vector2 anchorMax { get; set; } = new Vector2(0.5f, 0.5f);
 
-        public Vector2 pivot
-        {
-            get { return _pivot; }
-            set { _pivot = value; }
-        }
+        public Vector2 pivot { get; set; } = new Vector2(0.5f, 0.5f);
 
         public Vector2 sizeDelta { get; set; } = new Vector2(100f, 100f);
 
@@ -34,9 +18,9 @@ namespace UnityEngine
             get
             {
                 Rect p = ParentRect;
-                float w = sizeDelta.x + (_anchorMax.x - _anchorMin.x) * p.width;
-                float h = sizeDelta.y + (_anchorMax.y - _anchorMin.y) * p.height;
-                return new Rect(-_pivot.x * w, -_pivot.y * h, w, h);
+                float w = sizeDelta.x + (anchorMax.x - anchorMin.x) * p.width;
+                float h = sizeDelta.y + (anchorMax.y - anchorMin.y) * p.height;
+                return new Rect(-pivot.x * w, -pivot.y * h, w, h);
             }
         }
 
@@ -61,8 +45,8 @@ namespace UnityEngine
             get
             {
                 Rect p = ParentRect;
-                return new Vector2(p.x + p.width * (_anchorMin.x + (_anchorMax.x - _anchorMin.x) * _pivot.x),
-                    p.y + p.height * (_anchorMin.y + (_anchorMax.y - _anchorMin.y) * _pivot.y));
+                return new Vector2(p.x + p.width * (anchorMin.x + (anchorMax.x - anchorMin.x) * pivot.x),
+                    p.y + p.height * (anchorMin.y + (anchorMax.y - anchorMin.y) * pivot.y));
             }
         }
     }
