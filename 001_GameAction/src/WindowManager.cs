@@ -468,7 +468,6 @@ public class WindowManager : MonoBehaviour, IWindowManager
 
     public bool AcceptXPCallback(Window window)
     {
-        Game.ApplyStoredXP();
         return true;
     }
 

@@ -18,6 +18,9 @@ namespace GameAction
             if (Game.StoredXp > 0)
             {
                 openedWindow = WindowManager.Instance.OpenDialogWindow(key);
+                // The dialog has read the run's figures; the XP reaches the player before the vault
+                // refreshes on the dialog's close.
+                Game.ApplyStoredXP();
                 if (openedWindow != null)
                 {
                     // The subscription is never removed, so this handler stays attached to the
@@ -35,7 +38,6 @@ namespace GameAction
         {
             if (window == openedWindow)
             {
-                Game.ApplyStoredXP();
                 Finish();
             }
         }
