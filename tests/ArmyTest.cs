@@ -22,7 +22,9 @@ public class ArmyTest : GameTest
     {
         StartCity();
         Do("wait 1");
-        Assert.InRange(Spawned("SpawnPointA").Length, 1, 5);
+        Assert.Single(Spawned("SpawnPointA"));
+        Do("wait " + GameData.Instance.MaxSpawnCoolDown);
+        Assert.Equal(2, Spawned("SpawnPointA").Length);
         float health = Game.PlayerHealth.CurrentHealth;
         Game.Player.transform.position = Active("SpawnPointA").transform.position + new Vector3(0, 0, 40);
         Do("wait 10");
@@ -41,7 +43,7 @@ public class ArmyTest : GameTest
     public void DelayedPointKeepsItsLimitsAndKillsSpendTheReserve()
     {
         StartCity();
-        Do("wait 3");
+        Do("wait " + 4 * GameData.Instance.MaxSpawnCoolDown);
         var spawned = Spawned("SpawnPointA");
         Assert.Equal(5, spawned.Length);
         var caps = new Dictionary<UnitType, int> { { UnitType.RifleSoldier, 5 }, { UnitType.BazookaSoldier, 2 }, { UnitType.Tank, 1 }, { UnitType.Helicopter, 2 }, { UnitType.Hulk, 2 } };
@@ -93,7 +95,7 @@ public class ArmyTest : GameTest
     public void HelicopterUsesMachineGunThenRocketsThenReturnsToThePool()
     {
         StartCity();
-        Do("wait 1");
+        Do("wait 20");
         var helicopter = Spawned("SpawnPointA").First(u => u.UnitType == UnitType.Helicopter);
         var ground = helicopter.transform.position;
         Game.Player.transform.position = new Vector3(ground.x, 0, ground.z + 30);

@@ -79,7 +79,7 @@ public class MarkerTest : GameTest
         for (int i = 0; i < 20 && unit == null; i++)
         {
             Do("wait 0.5");
-            unit = Markers().FirstOrDefault(m => m.name.StartsWith("UITargetMarkerRed") && Shown(m));
+            unit = Markers().FirstOrDefault(m => m.name.StartsWith("UITargetMarkerRed") && Shown(m) && m.GetComponentInChildren<Text>().text != null);
         }
         Assert.NotNull(unit);
         var distance = Vector3.Distance(((Transform)TargetField.GetValue(unit)).position, Active("Player").transform.position);

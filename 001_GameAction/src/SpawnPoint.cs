@@ -83,8 +83,6 @@ public class SpawnPoint : MonoBehaviour
         _unitsLimits.Add(UnitType.Hulk,           2);
         _unitsLimits.Add(UnitType.Helicopter,     2);
 
-        // The delayed path never reads this timer when deciding to spawn, so it only counts up
-        // toward the cooldown.
         _spawnTimer = 0;
     }
 
@@ -155,7 +153,7 @@ public class SpawnPoint : MonoBehaviour
                 _enemyGenerator.ReplaceSpawnPoint(this);
         }
 
-        if (_currentUnits >= _maxUnits)
+        if (_currentUnits >= _maxUnits || _spawnTimer < _spawnCoolDown)
             return;
 
         // Scaling a unit-sphere point by (10,0,10) flattens it, so the offset lies within 10 units
@@ -243,6 +241,7 @@ public class SpawnPoint : MonoBehaviour
             agent.Warp(navMeshHit.position);
 
         _currentUnits++;
+        _spawnTimer = 0;
         _unitsLimits[unit.UnitType]--;
         _spawnedUnits.Add(unit);
         // Activation comes last so the unit is already healed, parented and placed when it wakes.
