@@ -13,7 +13,7 @@ public static class Program
 {
     public static void Main()
     {
-        Boot();
+        Boot(null, int.TryParse(Environment.GetEnvironmentVariable("RANDOM_SEED"), out int seed) ? seed : Environment.TickCount);
         string line;
         while ((line = Console.ReadLine()) != null && line.Trim() != "quit")
         {
@@ -22,9 +22,10 @@ public static class Program
         Host.Shutdown();
     }
 
-    public static void Boot(string persistentDataPath = null)
+    public static void Boot(string persistentDataPath = null, int seed = 0)
     {
         Host.Reset(persistentDataPath);
+        UnityEngine.Random.InitState(seed);
         foreach (var file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Scenes"), "*.json"))
         {
             Host.RegisterScene(Path.GetFileNameWithoutExtension(file), file);
@@ -42,12 +43,12 @@ public static class Program
             switch (words[0])
             {
                 case "wait": Host.Run(Number(words[1])); break;
-                case "click": Click(Find(words[1])); break;
+                case "click": Click(Find(words[1], NumberAfterName(words))); break;
                 case "axis": CrossPlatformInputManager.SetAxis(words[1], Number(words[2])); Host.Frame(); break;
                 case "press": CrossPlatformInputManager.SetButtonDown(words[1]); Host.Frame(); break;
                 case "slider": Find(words[1]).GetComponent<Slider>().value = Number(words[2]); Host.Frame(); break;
                 case "dropdown": Find(words[1]).GetComponent<Dropdown>().value = int.Parse(words[2]); Host.Frame(); break;
-                case "show": Show(words[1]); break;
+                case "show": Show(words[1], NumberAfterName(words)); break;
                 case "ads": AdsManager.RewardedVideoAvailable = words[1] == "on"; break;
                 case "menu": Menu(Find(words[1]), string.Join(" ", words.Skip(2))); Host.Frame(); break;
                 default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -64,11 +65,17 @@ public static class Program
         return float.Parse(text, System.Globalization.CultureInfo.InvariantCulture);
     }
 
-    private static GameObject Find(string name)
+    private static GameObject Find(string name, int number = 0)
     {
-        var found = Host.FindActive(name);
+        var found = Host.FindActive(name, number);
         if (found == null) throw new ArgumentException("no active object named " + name);
         return found;
+    }
+
+    // click and show take NAME, or NAME N for the N-th active object of that name.
+    private static int NumberAfterName(string[] words)
+    {
+        return words.Length > 2 ? int.Parse(words[2]) : 0;
     }
 
     private static void Click(GameObject target)
@@ -98,9 +105,9 @@ public static class Program
         throw new ArgumentException("no context menu " + item + " on " + target.name);
     }
 
-    private static void Show(string name)
+    private static void Show(string name, int number)
     {
-        var target = Host.FindActive(name);
+        var target = Host.FindActive(name, number);
         if (target == null)
         {
             Console.WriteLine(name + ": not active");
@@ -114,6 +121,14 @@ public static class Program
         foreach (var slider in target.GetComponentsInChildren<Slider>())
         {
             Console.WriteLine("  " + slider.name + " slider: " + slider.value + " [" + slider.minValue + ".." + slider.maxValue + "]");
+        }
+        foreach (var dropdown in target.GetComponentsInChildren<Dropdown>())
+        {
+            Console.WriteLine("  " + dropdown.name + " dropdown: " + dropdown.value);
+        }
+        foreach (var audio in target.GetComponentsInChildren<AudioSource>())
+        {
+            Console.WriteLine("  " + audio.name + " audio: " + (audio.clip ? audio.clip.name : "none") + " volume " + audio.volume + (audio.isPlaying ? " playing" : " stopped"));
         }
         foreach (var image in target.GetComponentsInChildren<Image>())
         {

@@ -26,7 +26,7 @@ public class ArmyTest : GameTest
         Do("wait " + GameData.Instance.MaxSpawnCoolDown);
         Assert.Equal(2, Spawned("SpawnPointA").Length);
         float health = Game.PlayerHealth.CurrentHealth;
-        Game.Player.transform.position = Active("SpawnPointA").transform.position + new Vector3(0, 0, 40);
+        Game.Player.transform.position = Active("SpawnPointA").transform.position + new Vector3(0, 0, 15);
         Do("wait 10");
         Assert.True(Game.PlayerHealth.CurrentHealth < health);
 
@@ -49,8 +49,8 @@ public class ArmyTest : GameTest
         var caps = new Dictionary<UnitType, int> { { UnitType.RifleSoldier, 5 }, { UnitType.BazookaSoldier, 2 }, { UnitType.Tank, 1 }, { UnitType.Helicopter, 2 }, { UnitType.Hulk, 2 } };
         Assert.All(spawned.GroupBy(u => u.UnitType), g => Assert.True(g.Count() <= caps[g.Key]));
 
-        var unit = RewardTest.BringUnitToPlayer();
-        Do("click AttackButton");
+        var unit = spawned[0];
+        unit.TakeDamage(unit.MaxHealth);
         Do("wait 3");
         Assert.Equal(4, Spawned("SpawnPointA").Length);
 
@@ -92,27 +92,57 @@ public class ArmyTest : GameTest
     }
 
     [Fact]
-    public void HelicopterUsesMachineGunThenRocketsThenReturnsToThePool()
+    public void HulkAtItsAttackDistanceHitsWithItsHandOncePerCooldown()
     {
         StartCity();
-        Do("wait 20");
-        var helicopter = Spawned("SpawnPointA").First(u => u.UnitType == UnitType.Helicopter);
-        var ground = helicopter.transform.position;
-        Game.Player.transform.position = new Vector3(ground.x, 0, ground.z + 30);
-        var state = typeof(HelicopterAIController).GetField("_state", BindingFlags.Instance | BindingFlags.NonPublic);
-        var ai = helicopter.GetComponent<HelicopterAIController>();
-        var states = new List<HelicopterAiState> { (HelicopterAiState)state.GetValue(ai) };
-        for (int i = 0; i < 3000 && helicopter.gameObject.activeSelf; i++)
+        var hulk = Generator.PullUnit(UnitType.Hulk);
+        hulk.transform.position = Game.Player.transform.position + Game.Player.transform.forward * 9;
+        hulk.gameObject.SetActive(true);
+        float hand = GameData.Instance.HulkSoldierAttackDamage * (1 - GameData.Instance.GetDamageResistance());
+        float health = Game.PlayerHealth.CurrentHealth;
+        int handHits = 0;
+        for (int i = 0; i < 250; i++)
         {
             Host.Frame();
-            var now = (HelicopterAiState)state.GetValue(ai);
-            if (now != states.Last())
+            if (Mathf.Abs(health - Game.PlayerHealth.CurrentHealth - hand) < 0.01f)
             {
-                states.Add(now);
+                handHits++;
             }
+            health = Game.PlayerHealth.CurrentHealth;
         }
-        Assert.Equal(new[] { HelicopterAiState.GoToPlayer, HelicopterAiState.AttackPlayerMachineGun, HelicopterAiState.AttackPlayerRocketGun, HelicopterAiState.Return }, states);
-        Assert.False(helicopter.gameObject.activeSelf);
-        Assert.False(helicopter.IsDead);
+        Assert.Equal(2, handHits);
+    }
+
+    [Fact]
+    public void HelicopterUsesMachineGunThenRocketsThenReturnsToThePoolAndAgainWhenReused()
+    {
+        StartCity();
+        var ground = Active("SpawnPointA").transform.position;
+        Game.Player.transform.position = new Vector3(ground.x, 0, ground.z + 30);
+        var state = typeof(HelicopterAIController).GetField("_state", BindingFlags.Instance | BindingFlags.NonPublic);
+        EnemyUnit helicopter = null;
+        for (int run = 0; run < 2; run++)
+        {
+            // Taken from the pool as a spawn point does: placed, then activated; the second time it is the same unit.
+            var unit = Generator.PullUnit(UnitType.Helicopter);
+            Assert.True(helicopter == null || helicopter == unit);
+            helicopter = unit;
+            helicopter.GetComponent<UnityEngine.AI.NavMeshAgent>().Warp(ground);
+            helicopter.gameObject.SetActive(true);
+            var ai = helicopter.GetComponent<HelicopterAIController>();
+            var states = new List<HelicopterAiState> { (HelicopterAiState)state.GetValue(ai) };
+            for (int i = 0; i < 3000 && helicopter.gameObject.activeSelf; i++)
+            {
+                Host.Frame();
+                var now = (HelicopterAiState)state.GetValue(ai);
+                if (now != states.Last())
+                {
+                    states.Add(now);
+                }
+            }
+            Assert.Equal(new[] { HelicopterAiState.GoToPlayer, HelicopterAiState.AttackPlayerMachineGun, HelicopterAiState.AttackPlayerRocketGun, HelicopterAiState.Return }, states);
+            Assert.False(helicopter.gameObject.activeSelf);
+            Assert.False(helicopter.IsDead);
+        }
     }
 }

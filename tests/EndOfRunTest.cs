@@ -35,6 +35,8 @@ public class EndOfRunTest : GameTest
         Assert.Equal(GameState.Main, Game.Instance.CurrentState);
         Assert.True(Time.time > time);
 
+        Do("menu SmallHouse Destroy");
+        Do("menu PowerPlantSmall Destroy");
         WalkOutAndBackIntoTheEndTrigger();
         var console = Console.Out;
         var log = new StringWriter();
@@ -49,6 +51,8 @@ public class EndOfRunTest : GameTest
             Console.SetOut(console);
         }
         Assert.Contains("[Analytics] finish_city {undergrounds=0,", log.ToString());
+        Assert.Contains(" powerplants=1,", log.ToString());
+        Assert.Contains(" rages=50,", log.ToString());
         Assert.Equal("Menu", SceneManager.GetActiveScene().name);
     }
 

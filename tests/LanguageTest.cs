@@ -26,7 +26,7 @@ public class LanguageTest : GameTest
     }
 
     [Fact]
-    public void RussianDialogsAndASoundSwitchKeptAcrossARestart()
+    public void RussianDialogsAndSoundAndGraphicsChoicesKeptAcrossARestart()
     {
         SetLanguage(1, "Russian");
         try
@@ -38,6 +38,8 @@ public class LanguageTest : GameTest
             Assert.Equal("ВКЛ", TextOf("SettingsSoundButton"));
             Do("click SettingsSoundButton");
             Assert.Equal("ВЫКЛ", TextOf("SettingsSoundButton"));
+            Assert.Equal(2, Active("SettingsGraphicsDropdown").GetComponent<Dropdown>().value);
+            Do("dropdown SettingsGraphicsDropdown 0");
             Do("ads off");
             Do("click SettingsVaultButton");
             Assert.Equal("Видео недоступно.\nПроверьте подключение к интернету.", TextOf("OneButtonDialogWindow"));
@@ -50,6 +52,9 @@ public class LanguageTest : GameTest
             Do("click PauseButton");
             Assert.Equal("ВЫКЛ", TextOf("SettingsSoundButton"));
             Assert.Equal("ВКЛ", TextOf("SettingsMusicButton"));
+            Assert.Equal(0, Active("SettingsGraphicsDropdown").GetComponent<Dropdown>().value);
+            Do("dropdown SettingsGraphicsDropdown 2");
+            Assert.Equal(2, GTAQualitySettingsParams.SavedQualitySetting);
         }
         finally
         {
@@ -106,7 +111,7 @@ public class LanguageTest : GameTest
     }
 
     [Fact]
-    public void RemoteSettingsSetThePlayerSpeedAndAreWrittenToGameData()
+    public void RemoteSettingsSetThePlayerSpeedAndAreWrittenToGameDataThatTheNextLaunchReads()
     {
         string folder = Application.persistentDataPath;
         string remote = Path.Combine(folder, "remote-settings.json");
@@ -121,6 +126,12 @@ public class LanguageTest : GameTest
             Do("wait 0.2");
             Assert.Equal(30f, Active("Player").GetComponent<Rigidbody>().velocity.magnitude, 2);
             Assert.Contains("\"_playerSpeed\":30.0", File.ReadAllText(Path.Combine(folder, "gamedata.json")));
+
+            // A later launch without remote settings reads the saved game data back.
+            File.Delete(remote);
+            typeof(GameData).GetField("_instance", System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).SetValue(null, null);
+            Restart();
+            Assert.Equal(30f, GameData.Instance.GetBigzillaSpeed());
         }
         finally
         {

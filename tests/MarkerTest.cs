@@ -75,13 +75,11 @@ public class MarkerTest : GameTest
         Do("wait 4");
         Do("axis Vertical 0");
         Assert.True(Shown(small));
-        UITargetMarker unit = null;
-        for (int i = 0; i < 20 && unit == null; i++)
-        {
-            Do("wait 0.5");
-            unit = Markers().FirstOrDefault(m => m.name.StartsWith("UITargetMarkerRed") && Shown(m) && m.GetComponentInChildren<Text>().text != null);
-        }
-        Assert.NotNull(unit);
+        var soldier = RewardTest.BringUnitToPlayer();
+        Do("wait 0.5");
+        var unit = Markers().Single(m => (Transform)TargetField.GetValue(m) == soldier.transform);
+        Assert.StartsWith("UITargetMarkerRed", unit.name);
+        Assert.True(Shown(unit));
         var distance = Vector3.Distance(((Transform)TargetField.GetValue(unit)).position, Active("Player").transform.position);
         Assert.InRange(float.Parse(unit.GetComponentInChildren<Text>().text), distance - 1f, distance + 1f);
 

@@ -54,6 +54,7 @@ public class NestTest : GameTest
         Do("click RaiseChildAcceptButton");
         Do("wait 4");
         Assert.Equal(1, GameData.Instance.ChildsCount);
+        Assert.Equal("1", Active("ChildCountText").GetComponent<Text>().text);
         Assert.Equal(5000f / 7000f, SliderValue("ChildSlider"), 3);
         Do("click TakeXPAcceptButton");
         Do("wait 0.1");

@@ -6,11 +6,13 @@ using Xunit;
 // Issue 5: rewards and damage in the city (Level1 with its tutorial steps completed, so no hint pauses the game).
 public class RewardTest : GameTest
 {
-    // A spawned soldier or tank, brought to stand 6 m in front of the player, away from the rest of the army.
+    // A rifle soldier taken from the army's pool as a spawn point takes one (placed, then activated), 6 m in front of the
+    // player, away from the rest of the army.
     internal static EnemyUnit BringUnitToPlayer()
     {
-        var unit = Host.AllObjects.Select(g => g.GetComponent<EnemyUnit>()).First(u => u && u.gameObject.activeInHierarchy && u.UnitType <= UnitType.Tank);
+        var unit = Active("EnemyGenerator").GetComponent<EnemyGenerator>().PullUnit(UnitType.RifleSoldier);
         unit.GetComponent<UnityEngine.AI.NavMeshAgent>().Warp(Game.Player.transform.position + Game.Player.transform.forward * 6);
+        unit.gameObject.SetActive(true);
         return unit;
     }
 

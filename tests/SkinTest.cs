@@ -66,6 +66,21 @@ public class SkinTest : GameTest
     }
 
     [Fact]
+    public void EachTileIsPickedByItsNumberAndALockedOneIsRefused()
+    {
+        PlayerPrefs.SetInt("bigzilla_lava_Awailability", 1);
+        Nest.Open();
+        Do("click Bigzilla");
+        Do("click SkinInfo(Clone) 2");
+        Assert.Equal(new[] { SkinKey.lava }, Tiles(true));
+        Do("click SkinInfo(Clone) 1");
+        Assert.Equal(new[] { SkinKey.basic }, Tiles(true));
+        Do("click SkinInfo(Clone) 3");
+        Assert.Equal(XLocalization.Get("NotEnoughSkinPoints"), Active("OneButtonBigDialogWindow").GetComponentInChildren<Text>().text);
+        Assert.Equal(new[] { SkinKey.basic }, Tiles(true));
+    }
+
+    [Fact]
     public void SkinIsAvailableFromItsPointsOrItsSavedFlag()
     {
         PlayerPrefs.SetInt("bigzilla_ice_Awailability", 1);

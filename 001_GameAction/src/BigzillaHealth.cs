@@ -161,6 +161,7 @@ public class BigzillaHealth : DestructibleObject
             return;
         }
         _rageCount += count;
+        Game.StoredRage += count;
         if (_rageCount >= _rageMaxCount)
         {
             // The rage timer starts on the call that crosses the maximum.

@@ -85,6 +85,7 @@ public class Electrostation : DestructibleBuilding
         }
         else
         {
+            Game.DestroyedSmallElectrostations++;
             MediatorUnityAnalytics.SendEvent("first_destroy_powerplant", null, true);
             MediatorUnityAnalytics.SendEvent("destroy_powerplant");
         }

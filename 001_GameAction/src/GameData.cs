@@ -408,8 +408,9 @@ public class GameData
     }
 
     /// <summary>
-    /// Created lazily on first access, with the field defaults. Remote values apply only after
-    /// SyncWithRemoteSettings and a later update.
+    /// Created lazily on first access from the gamedata.json saved after the last remote update,
+    /// else with the field defaults. New remote values apply only after SyncWithRemoteSettings and
+    /// a later update.
     /// </summary>
     public static GameData Instance
     {
@@ -417,6 +418,7 @@ public class GameData
         {
             if (_instance == null)
             {
+                _instance = LoadJSONParameters();
                 if (_instance == null)
                 {
                     _instance = new GameData();

@@ -52,6 +52,8 @@ public class HelicopterAIController : MonoBehaviour
     private void OnEnable()
     {
         _attackTimer = 0;
+        _machinegunAttack = false;
+        _rocketGunAttack = false;
         _startPosition = _transform.position;
         ChangeState(HelicopterAiState.GoToPlayer);
     }
@@ -107,8 +109,7 @@ public class HelicopterAIController : MonoBehaviour
                     _navMeshAgent.SetDestination(_attackTarget.transform.position);
                     _navMeshAgent.speed = _startNavMeshAgentSpeed;
 
-                    // Picks the first weapon not yet used; once both are used it keeps chasing in
-                    // GoToPlayer.
+                    // Picks the first weapon not yet used since the unit was last enabled.
                     if (_currentDistanceToTarget < _attackDistance)
                     {
                         if (!_machinegunAttack)

@@ -38,6 +38,7 @@ public class SettingsWindow : Window
     {
         _soundButton.onClick.AddListener(OnChangeSoundSettings);
         _musicButton.onClick.AddListener(OnChangeMusicSettings);
+        _graphicsDropdown.value = GTAQualitySettingsParams.SavedQualitySetting;
         _graphicsDropdown.onValueChanged.AddListener(OnChangeGraphicSettings);
         // Without a ready rewarded video the no-internet window opens and no ad is shown.
         _vaultButton.onClick.AddListener(() => {

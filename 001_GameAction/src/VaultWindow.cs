@@ -204,6 +204,7 @@ public class VaultWindow : Window
         // Each container stays visible only while its tutorial step reports progress, so a rebuild
         // hides parts whose step hasn't been reached.
         _childSliderContainer.SetActive(Tutorial.Instance.GetTutorialProgress("VaultWindowTutorial2"));
+        _delayedChildText.text = GameData.Instance.ChildsCount.ToString();
 
         _levelSliderContainer.SetActive(Tutorial.Instance.GetTutorialProgress("VaultWindowTutorial2.2"));
 

@@ -1,8 +1,9 @@
 // Stand-in for the Unity engine: Animator (parameter store and a plain state machine driven by rules in the object's data).
 // Fields a scene or prefab fills: "state" = initial state; "rules" = AnimatorRule list, checked each frame in order, each
 // firing at most once per stay in a state: from (state, "" = any), param + value ("true"/"false"/number; empty param = no
-// condition), after (seconds in the state, scaled by speed), then: to (new state, "" = stay), call + arg (method called with
-// the int arg on the object's components, like an animation event), child + active (child path "A/B" set active or not);
+// condition; a trigger set by SetTrigger is cleared by the rule that takes it), after (seconds in the state, scaled by
+// speed), then: to (new state, "" = stay), call + arg (method called with the int arg on the object's components, like an
+// animation event), child + active (child path "A/B" set active or not);
 // "behaviours" = AnimatorStateBehaviour list {state, type (StateMachineBehaviour type name) or asset ({"resource":..})},
 // one instance per animator, told OnStateEnter/OnStateExit when its state is entered or left.
 using System;
@@ -22,6 +23,7 @@ namespace UnityEngine
         public float speed = 1f;
         public bool applyRootMotion;
         private readonly Dictionary<int, float> _values = new Dictionary<int, float>();
+        private readonly HashSet<int> _triggers = new HashSet<int>();
         private readonly HashSet<AnimatorRule> _fired = new HashSet<AnimatorRule>();
         private readonly List<KeyValuePair<string, StateMachineBehaviour>> _instances = new List<KeyValuePair<string, StateMachineBehaviour>>();
         [NonSerialized] private bool _entered;
@@ -52,6 +54,12 @@ namespace UnityEngine
         public void SetBool(int id, bool value) { _values[id] = value ? 1f : 0f; }
 
         public void SetInteger(string name, int value) { _values[StringToHash(name)] = value; }
+
+        public void SetTrigger(string name)
+        {
+            _triggers.Add(StringToHash(name));
+            _values[StringToHash(name)] = 1f;
+        }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) { return new AnimatorStateInfo(state); }
 
@@ -99,6 +107,10 @@ namespace UnityEngine
 
         private void Fire(AnimatorRule r)
         {
+            if (_triggers.Remove(StringToHash(r.param)))
+            {
+                _values[StringToHash(r.param)] = 0f;
+            }
             if (!string.IsNullOrEmpty(r.to))
             {
                 Notify(false);

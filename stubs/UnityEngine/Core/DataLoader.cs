@@ -271,7 +271,7 @@ namespace UnityEngine
                 {
                     return Resources.Load((string)o["resource"], t);
                 }
-                if (o["asset"] != null)
+                if (o["asset"] is JValue)
                 {
                     var key = (t, (string)o["asset"]);
                     if (!_assets.TryGetValue(key, out Object asset))

@@ -48,6 +48,16 @@ namespace UnityEngine
 
         public static GameObject FindActive(string name) { return Engine.All.LastOrDefault(g => g.activeInHierarchy && g.name == name); }
 
+        // The number-th active object of that name (from 1) in the object tree's order; 0 is the last found by name.
+        public static GameObject FindActive(string name, int number)
+        {
+            if (number == 0)
+            {
+                return FindActive(name);
+            }
+            return Engine.All.Where(g => g.transform.parent == null).SelectMany(Engine.Tree).Where(g => g.activeInHierarchy && g.name == name).ElementAtOrDefault(number - 1);
+        }
+
         // The application quits: every object is destroyed (OnDisable, OnDestroy), then PlayerPrefs are saved.
         public static void Shutdown()
         {

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Random (seeded pseudo-random numbers, re-seeded on Host.Reset).
+// Stand-in for the Unity engine: Random (seeded pseudo-random numbers, re-seeded on Host.Reset and by InitState).
 using System;
 
 namespace UnityEngine
@@ -11,6 +11,11 @@ namespace UnityEngine
         internal static void Init()
         {
             Host.Resetting += () => _rng = new System.Random(0);
+        }
+
+        public static void InitState(int seed)
+        {
+            _rng = new System.Random(seed);
         }
 
         public static float value { get { return (float)_rng.NextDouble(); } }
