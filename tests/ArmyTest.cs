@@ -95,9 +95,7 @@ public class ArmyTest : GameTest
     public void HulkAtItsAttackDistanceHitsWithItsHandOncePerCooldown()
     {
         StartCity();
-        var hulk = Generator.PullUnit(UnitType.Hulk);
-        hulk.transform.position = Game.Player.transform.position + Game.Player.transform.forward * 9;
-        hulk.gameObject.SetActive(true);
+        RewardTest.BringUnitToPlayer(UnitType.Hulk, 9);
         float hand = GameData.Instance.HulkSoldierAttackDamage * (1 - GameData.Instance.GetDamageResistance());
         float health = Game.PlayerHealth.CurrentHealth;
         int handHits = 0;

@@ -6,12 +6,12 @@ using Xunit;
 // Issue 5: rewards and damage in the city (Level1 with its tutorial steps completed, so no hint pauses the game).
 public class RewardTest : GameTest
 {
-    // A rifle soldier taken from the army's pool as a spawn point takes one (placed, then activated), 6 m in front of the
-    // player, away from the rest of the army.
-    internal static EnemyUnit BringUnitToPlayer()
+    // A unit (by default a rifle soldier) taken from the army's pool as a spawn point takes one (placed, then activated),
+    // some metres in front of the player, away from the rest of the army.
+    internal static EnemyUnit BringUnitToPlayer(UnitType type = UnitType.RifleSoldier, float distance = 6)
     {
-        var unit = Active("EnemyGenerator").GetComponent<EnemyGenerator>().PullUnit(UnitType.RifleSoldier);
-        unit.GetComponent<UnityEngine.AI.NavMeshAgent>().Warp(Game.Player.transform.position + Game.Player.transform.forward * 6);
+        var unit = Active("EnemyGenerator").GetComponent<EnemyGenerator>().PullUnit(type);
+        unit.GetComponent<UnityEngine.AI.NavMeshAgent>().Warp(Game.Player.transform.position + Game.Player.transform.forward * distance);
         unit.gameObject.SetActive(true);
         return unit;
     }

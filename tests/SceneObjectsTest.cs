@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-// The nest's font, music, level objects and debug button.
+// Scene components: the nest's font, music, level objects and debug button; the city's animator behaviours and variant group.
 public class SceneObjectsTest : GameTest
 {
     private static AudioSource Music(string name)

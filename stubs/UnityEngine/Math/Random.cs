@@ -10,7 +10,7 @@ namespace UnityEngine
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Init()
         {
-            Host.Resetting += () => _rng = new System.Random(0);
+            Host.Resetting += () => InitState(0);
         }
 
         public static void InitState(int seed)
