@@ -32,6 +32,8 @@ public class MapTest : GameTest
         Do("wait 0.1");
         Assert.NotNull(Active("MapButtonHintWindow"));
         Do("wait 0.6");
+        Do("click MapButtonHintWindow");
+        Assert.Equal(0, Nest.ListeningActions());
         Do("click MapBackButton");
         Do("wait 1.1");
         Assert.Equal("1", Active("CapturedCitiesText").GetComponent<Text>().text);
@@ -86,6 +88,9 @@ public class MapTest : GameTest
         }
         Assert.All(loot.currentLoot.Take(5), c => Assert.InRange(c.items.Last().amount, 500, 999));
         Assert.All(loot.currentLoot.Skip(5), c => Assert.InRange(c.items.Last().amount, 100, 299));
+        small.weight = big.weight = 0f;
+        loot.CreateLoot();
+        Assert.Equal(LootType.exp, loot.currentLoot.Last().items.Last().type);
 
         var items = loot.currentLoot.SelectMany(c => c.items).Where(i => i != null).ToList();
         Assert.Equal(items.Where(i => i.type == LootType.exp).Sum(i => i.amount), GameData.Instance.PlayerCurrentXP);

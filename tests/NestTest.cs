@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Reflection;
 using GameAction;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -21,6 +23,13 @@ internal static class Nest
         Game.StoredXp = xp;
         SceneManager.LoadScene("Menu");
         Host.Run(0.1f);
+    }
+
+    // The game actions still listening to the window manager's closes.
+    public static int ListeningActions()
+    {
+        var closed = (Delegate)typeof(WindowManager).GetField("OnWindowClosed", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(WindowManager.Instance);
+        return closed == null ? 0 : closed.GetInvocationList().Count(d => d.Target is GameAction.GameAction);
     }
 }
 
@@ -58,6 +67,7 @@ public class NestTest : GameTest
         Assert.Equal(5000f / 7000f, SliderValue("ChildSlider"), 3);
         Do("click TakeXPAcceptButton");
         Do("wait 0.1");
+        Assert.Equal(0, Nest.ListeningActions());
         Assert.Equal(1, GameData.Instance.PlayerLevel);
         Assert.Equal(1, GameData.Instance.AbilityPoints);
 
@@ -85,6 +95,16 @@ public class NestTest : GameTest
             Do("click " + hint + "Button");
             Assert.NotNull(Active(hint == "Level" || hint == "Child" ? hint + "ButtonHintWindow" : "Vault" + hint + "AbilityButtonHintWindow"));
         }
+    }
+
+    [Fact]
+    public void LevelSelectionLoadsTheChosenLevel()
+    {
+        Nest.Open();
+        LevelsManager.LoadGameLevel(0);
+        Do("wait 6.5");
+        Assert.Equal("Level1", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, LevelsManager.CurrentLevel);
     }
 
     [Fact]

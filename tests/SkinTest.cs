@@ -63,6 +63,9 @@ public class SkinTest : GameTest
         Restart();
         Assert.NotNull(Active("BigzillaIce"));
         Assert.Null(Active("BigzillaBasic"));
+        PlayerPrefs.SetInt("child_currentSkinKey", (int)SkinKey.ice);
+        Restart();
+        Assert.NotNull(Active("ChildBasic"));
     }
 
     [Fact]

@@ -64,6 +64,7 @@ public class TutorialTest : GameTest
         Assert.Null(Active("Abilities"));
         Do("click VaultWindowTutorial2.2");
         Do("wait 2");
+        Assert.Single(Tutorial.Instance.OnStepCompleted.GetInvocationList(), d => d.Target is GameAction.ShowMapTutorial);
         Assert.NotNull(Active("VaultWindowTutorial3"));
         Assert.NotNull(Active("Abilities"));
     }

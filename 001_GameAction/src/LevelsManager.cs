@@ -105,6 +105,7 @@ public class LevelsManager : ScriptableObject
             levelSceneName = "Level1";
 
         currentLevel = levelID;        
+        LevelLoader.LoadLevel(levelSceneName);
     }
 
     public static bool GetStatus(int levelID)

@@ -41,8 +41,9 @@ public class NewSkinAllertController : MonoBehaviour
     {
         if (window.name == "WorldMapWindow")
         {
-            // Subscribes on every map close; the handler unsubscribes only once it shows the
-            // badge, so repeated closes without new skins add duplicate handlers.
+            // Subscribes on every map close, once; the handler unsubscribes once it shows the
+            // badge.
+            WindowManager.Instance.OnWindowOpened -= OnWindowOpened;
             WindowManager.Instance.OnWindowOpened += OnWindowOpened;
         }
     }

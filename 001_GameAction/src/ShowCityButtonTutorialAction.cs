@@ -32,6 +32,7 @@ public class ShowCityButtonTutorialAction : GameAction.GameAction
         if (step.ID == key)
         {
 
+            Tutorial.Instance.OnStepCompleted -= OnTutorialStepCompleted;
             Finish();
         }
     }

@@ -253,7 +253,7 @@ public class WindowManager : MonoBehaviour, IWindowManager
         // returned to the dialog.
         if (GameData.Instance.AbilityPoints > 0)
         {
-            MediatorUnityAnalytics.SendEvent("first_upgrade_skill", null, false);
+            MediatorUnityAnalytics.SendEvent("first_upgrade_skill", null, true);
             MediatorUnityAnalytics.SendEvent("first_upgrade_defence", null, true);
             MediatorUnityAnalytics.SendEvent("upgrade_defence", null, false);
 

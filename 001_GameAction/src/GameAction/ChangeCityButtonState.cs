@@ -21,10 +21,10 @@ namespace GameAction
                 // Throws when neither InitTarget nor a parent CityButton supplied a target.
                 Validate();
             }
-            // The state is changed before base.Execute. No Finish is called here, so a set waiting
-            // on this action does not move on.
+            // The state is changed before base.Execute.
             target.CaptureProgress = progressToSet;
             base.Execute();
+            Finish();
         }
 
         public void InitTarget(CityData target)

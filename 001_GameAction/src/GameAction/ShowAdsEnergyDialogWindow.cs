@@ -20,9 +20,11 @@ namespace GameAction
                 openedWindow = WindowManager.Instance.OpenDialogWindow(key);
                 if (openedWindow != null)
                 {
-                    // When the window fails to open, nothing subscribes or calls Finish, so the
-                    // action stays executing.
                     SubscribeToWindowClosed();
+                }
+                else
+                {
+                    Finish();
                 }
             }
             else

@@ -19,8 +19,6 @@ namespace GameAction
             openedWindow = WindowManager.Instance.OpenDialogWindow(key);
             if (openedWindow != null)
             {
-                // The handler stays subscribed after Finish, so a later close of the same window
-                // may call Finish again, where the base only logs.
                 WindowManager.Instance.OnWindowClosed += OnWindowClosed;
             }
             else
@@ -33,6 +31,7 @@ namespace GameAction
         {
             if (window == openedWindow)
             {
+                WindowManager.Instance.OnWindowClosed -= OnWindowClosed;
                 Finish();
             }
         }

@@ -19,6 +19,10 @@ namespace GameAction
                 {
                     SubscribeToWindowClosed();
                 }
+                else
+                {
+                    Finish();
+                }
             }
             else
             {

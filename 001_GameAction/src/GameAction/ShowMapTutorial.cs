@@ -36,12 +36,14 @@ namespace GameAction
         {
             if (step.ID == key)
             {
+                Tutorial.Instance.OnStepCompleted -= OnTutorialStepCompleted;
                 Finish();
             }
         }
 
         public override void FastFinish()
         {
+            Tutorial.Instance.OnStepCompleted -= OnTutorialStepCompleted;
             // Closes the window by key rather than by a stored reference.
             WindowManager.Instance.CloseWindow(key);
             base.FastFinish();

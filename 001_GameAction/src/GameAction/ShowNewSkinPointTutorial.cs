@@ -33,6 +33,7 @@ namespace GameAction
         {
             if (step.ID == key)
             {
+                Tutorial.Instance.OnStepCompleted -= OnTutorialStepCompleted;
                 Finish();
             }
         }

@@ -33,6 +33,7 @@ namespace GameAction
         {
             if (window == openedWindow)
             {
+                WindowManager.Instance.OnWindowClosed -= OnWindowClosed;
                 Finish();
             }
         }

@@ -26,6 +26,7 @@ namespace GameAction
         {
             if (window == openedWindow)
             {
+                WindowManager.Instance.OnWindowClosed -= OnWindowClosed;
                 Finish();
             }
         }

@@ -23,9 +23,11 @@ namespace GameAction
                 Game.ApplyStoredXP();
                 if (openedWindow != null)
                 {
-                    // The subscription is never removed, so this handler stays attached to the
-                    // window manager.
                     WindowManager.Instance.OnWindowClosed += OnWindowClosed;
+                }
+                else
+                {
+                    Finish();
                 }
             }
             else
@@ -38,6 +40,7 @@ namespace GameAction
         {
             if (window == openedWindow)
             {
+                WindowManager.Instance.OnWindowClosed -= OnWindowClosed;
                 Finish();
             }
         }

@@ -131,7 +131,7 @@ namespace LootBox
 
         /// <summary>
         /// Weighted pick: with weights 1 and 3 the first scheme wins for a roll up to 0.25. A zero
-        /// total weight makes every share NaN, and then the method returns null.
+        /// total weight makes every share NaN, and then the last scheme is returned.
         /// </summary>
         private LootItemScheme GetRandomScheme(List<LootItemScheme> schemes)
         {
@@ -151,14 +151,14 @@ namespace LootBox
                 random += schemes[i].Weight * normalizationParam;
                 
                 // Float rounding can leave the running total slightly under a roll of 1, which
-                // also ends in null.
+                // also ends in the last scheme.
                 if (random >= randomValue)
                 {
                     return schemes[i];
                 }
             }
 
-            return null;
+            return schemes[schemes.Count - 1];
         }
 
         private List<LootItemScheme> GetAwailableSchemes()

@@ -68,8 +68,6 @@ namespace Skins
                 skin.SkinGameObject.SetActive(false);
             }
 
-            // GetSkin returns null for a saved key no longer in the list, and ApplySkin would then
-            // throw.
             var activeSkin = GetSkin(currentSkinKey);
 
             ApplySkin(activeSkin);
@@ -203,7 +201,7 @@ namespace Skins
         private void LoadCurrentSkinKey()
         {
             var id = string.Format("{0}_{1}", key.ToString("G"), "currentSkinKey");
-            if (PlayerPrefs.HasKey(id))
+            if (PlayerPrefs.HasKey(id) && HasSkin((SkinKey)PlayerPrefs.GetInt(id)))
             {
                 // The stored int is cast back to SkinKey, so renumbering the enum changes which
                 // skin loads.
@@ -211,7 +209,8 @@ namespace Skins
             }
             else
             {
-                // On the first run the first listed skin becomes current and is saved at once.
+                // On the first run, or when the saved key is no longer in the list, the first
+                // listed skin becomes current and is saved at once.
                 currentSkinKey = skins[0].Key;
                 SaveCurrentSkinKey();
             }
