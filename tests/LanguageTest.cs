@@ -85,6 +85,45 @@ public class LanguageTest : GameTest
     }
 
     [Fact]
+    public void LocFileDropsQuotesAndSkipsRowsWithoutTheLanguageColumn()
+    {
+        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", "quote-test.txt");
+        File.WriteAllText(file, "Key\tEnglish\tRussian\nQuoted\t\"Hello, world\"\t\"Привет, мир\"\nEnglishOnly\tAlone\n");
+        XLocalization.filePath = "Localization/quote-test";
+        try
+        {
+            SetLanguage(1, "Russian");
+            Assert.Equal("Привет, мир", XLocalization.Get("Quoted"));
+            Assert.Equal("EnglishOnly", XLocalization.Get("EnglishOnly"));
+        }
+        finally
+        {
+            XLocalization.filePath = "Localization/loc";
+            SetLanguage(0, "English");
+            File.Delete(file);
+        }
+    }
+
+    [Fact]
+    public void EachVolumeSliderTellsItsOwnListeners()
+    {
+        StartCity();
+        Do("wait 0.1");
+        Do("click PauseButton");
+        var settings = Active("SoundSettingsPanel").GetComponent<SoundSettings>();
+        float music = -1f;
+        float sound = -1f;
+        settings.onChangeMusicVolume.AddListener(v => music = v);
+        settings.onChangeSoundVolume.AddListener(v => sound = v);
+        Do("slider MusicVolumeSlider 0.3");
+        Assert.Equal(0.3f, music);
+        Assert.Equal(-1f, sound);
+        Do("slider SoundVolumeSlider 0.6");
+        Assert.Equal(0.6f, sound);
+        Assert.Equal(0.3f, music);
+    }
+
+    [Fact]
     public void OnceEventsGoOutOnTheFirstLaunchOnlyAndEveryEventCarriesSessionAndTime()
     {
         var output = new StringWriter();

@@ -28,6 +28,29 @@ public class LaunchTest : GameTest
         Assert.NotNull(Active("VaultWindowFirstLaunch"));
     }
 
+    // A script that reads the analytics singleton in its Awake, before the singleton's own Awake.
+    private class AnalyticsReader : MonoBehaviour
+    {
+        private void Awake()
+        {
+            _ = TimeAnalyticsController.Instance;
+        }
+    }
+
+    [Fact]
+    public void AnalyticsReadBeforeItsAwakeStaysTheOneInstance()
+    {
+        Host.Shutdown();
+        var analytics = new GameObject("TimeAnalytics");
+        analytics.SetActive(false);
+        analytics.AddComponent<AnalyticsReader>();
+        var controller = analytics.AddComponent<TimeAnalyticsController>();
+        analytics.SetActive(true);
+        Host.Frame();
+        Assert.True(controller != null);
+        Assert.Same(controller, TimeAnalyticsController.Instance);
+    }
+
     [Fact]
     public void SkipStartsLoadingAtOnce()
     {

@@ -90,6 +90,17 @@ public class MarkerTest : GameTest
     }
 
     [Fact]
+    public void HouseMarkerGoesForGoodWhenItsEffectFinishes()
+    {
+        StartCity();
+        Do("wait 3.1");
+        Assert.NotNull(MarkerOf("SmallHouse"));
+        Active("GameWindow").GetComponent<FirstExperienceController.AddUIMarker>().FinishEffect();
+        Do("wait 1");
+        Assert.DoesNotContain(Markers(), m => ((Transform)TargetField.GetValue(m)).name == "SmallHouse");
+    }
+
+    [Fact]
     public void TargetBehindTheCameraPinsItsMarkerToTheEdgeOnItsSide()
     {
         City();
@@ -160,6 +171,15 @@ public class MarkerTest : GameTest
         Do("click WindowManager");
         Do("wait 0.1");
         Assert.Null(Active("UINotification(Clone)"));
+    }
+
+    [Fact]
+    public void NotificationWithoutParametersSitsAtTheTop()
+    {
+        UINotification.ShowNotification(null, "RaiseChildWindowQuestion");
+        var panel = Active("UINotificationPanelButton").GetComponent<RectTransform>();
+        Assert.Equal(new Vector2(400f, 100f), panel.sizeDelta);
+        Assert.Equal(new Vector2(0.5f, 1f), panel.anchorMin);
     }
 
     [Fact]

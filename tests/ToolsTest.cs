@@ -98,6 +98,36 @@ public class ToolsTest : GameTest
     }
 
     [Fact]
+    public void SliderBinderShowsAStartAboveTheOldMaximumAndBindsAgainAfterUnbinding()
+    {
+        var bar = new GameObject("Bar").AddComponent<BindSlider>();
+        var value = new SerializedFloatProperty();
+        var max = new SerializedFloatProperty();
+        value.Value = 5f;
+        max.Value = 10f;
+        bar.BindData(value, max);
+        Assert.Equal(5f, bar.GetComponent<Slider>().value);
+        bar.UnbindData();
+        bar.BindData(value, max);
+        value.Value = 8f;
+        Assert.Equal(8f, bar.GetComponent<Slider>().value);
+    }
+
+    [Fact]
+    public void FontsManagerLeavesACopyOfAnIgnoredObjectAlone()
+    {
+        StartCity();
+        Do("wait 0.1");
+        Do("click PauseButton");
+        var copy = Object.Instantiate(Active("Title"), Active("Title").transform.parent);
+        Active("FontsManager").GetComponent<FontsManager>().ignoredGameObjectsWithNames.Add("Title");
+        Do("menu FontsManager ChangeFont");
+        Assert.Equal("Title(Clone)", copy.name);
+        Assert.Null(copy.GetComponent<Text>().font);
+        Assert.Equal("LatinFont", Active("Graphics").GetComponent<Text>().font.name);
+    }
+
+    [Fact]
     public void LevelsManagerKeepsStatusAndProgressAndTakesTheLevelFromTheScene()
     {
         Assert.False(LevelsManager.GetStatus(2));

@@ -17,9 +17,9 @@ public class BindSlider : MonoBehaviour, IBinder<float>
     }
 
     /// <summary>
-    /// Expects at least two properties: [0] drives value and [1] drives maxValue. Value is set
-    /// before maxValue, so it is clamped to the old maximum. For example, with maxValue 1, a start
-    /// of 5 and a max of 10, the value becomes 1.
+    /// Expects at least two properties: [0] drives value and [1] drives maxValue. maxValue is set
+    /// before value, so the value is clamped to the new maximum. For example, with maxValue 1, a
+    /// start of 5 and a max of 10, the value becomes 5.
     /// </summary>
     public void BindData(params Property<float>[] properties)
     {
@@ -29,6 +29,7 @@ public class BindSlider : MonoBehaviour, IBinder<float>
         {
             properties[0].OnValueChanged -= StartValueOnOnValueChanged;
             properties[1].OnValueChanged -= MaxValueOnOnValueChanged;
+            BindingProperties.Remove(properties[0]);
         };
         if (BindingProperties == null)
         {
@@ -36,8 +37,8 @@ public class BindSlider : MonoBehaviour, IBinder<float>
         }
         // Only the value property is recorded. Add throws if the same property is bound twice.
         BindingProperties.Add(properties[0], StartValueOnOnValueChanged);
-        _slider.value = properties[0].Value;
         _slider.maxValue = properties[1].Value;
+        _slider.value = properties[0].Value;
     }
 
 

@@ -99,7 +99,7 @@ public class ChildImage : MonoBehaviour
                     .setIgnoreTimeScale(true)
                     .setOnComplete(() =>
                     {
-                        SetHighlightAlpha(initialAlpha);
+                        outline.effectColor = new Color(outline.effectColor.r, outline.effectColor.g, outline.effectColor.b, initialAlpha);
                         outline.enabled = false;
                     });
             });

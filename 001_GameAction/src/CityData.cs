@@ -22,9 +22,8 @@ public class CityData
             // calling OnTypeChanged event
             if (OnTypeChanged != null)
                 OnTypeChanged.Invoke();
-            // This fires on any assignment made while the previous state is available, whatever
-            // the new value.
-            if (tmp == CityCaptureProgress.available)
+            // This fires when the previous state is available and the new one is not.
+            if (tmp == CityCaptureProgress.available && value != CityCaptureProgress.available)
                 // calling OnCityCaptured event
                 if (OnCityCaptured != null)
                     OnCityCaptured.Invoke();

@@ -55,7 +55,7 @@ public class FontsManager : MonoBehaviour
             string gameobjectIgnoredName = gameObjectIgnored.name;
             // Matches the exact name, or the name with the "(Clone)" suffix that Unity adds to
             // instantiated copies.
-            if (l == gameobjectIgnoredName || l == gameobjectIgnoredName + "(Clone)")
+            if (l == gameobjectIgnoredName || l + "(Clone)" == gameobjectIgnoredName)
             {
                 return true;
             }

@@ -128,7 +128,7 @@ public class HandySlider : MonoBehaviour
                 .setIgnoreTimeScale(true)
                 .setOnComplete(() =>
             {
-                LeanTween.value(gameObject, SetHighlightAlpha, midPointAlpha, startAlpha, sliderHighlightingTime)
+                highlightAnimation = LeanTween.value(gameObject, SetHighlightAlpha, midPointAlpha, startAlpha, sliderHighlightingTime)
                     .setIgnoreTimeScale(true)
                     .setOnComplete(() =>
                     {

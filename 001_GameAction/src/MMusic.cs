@@ -182,7 +182,9 @@ public class MMusic : MonoBehaviour
 
     void OnDestroy()
     {
-        // Removal uses the current name, which is the key used when the object was registered.
-        musics.Remove(name);
+        // Removal uses the current name, which is the key used when the object was registered,
+        // and only when this object holds that key.
+        if (musics[name] == (object)this)
+            musics.Remove(name);
     }
 }

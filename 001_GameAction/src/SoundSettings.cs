@@ -100,7 +100,7 @@ public class SoundSettings : MonoBehaviour
         musicOn.SetActive((MMusic.volume > 0f) ? true : false);
         musicOff.SetActive((MMusic.volume == 0f) ? true : false);
 
-        onChangeSoundVolume.Invoke(MMusic.volume);
+        onChangeMusicVolume.Invoke(MMusic.volume);
     }
 
     public void SoundSlider_OnUpdate()
@@ -112,7 +112,7 @@ public class SoundSettings : MonoBehaviour
         soundOn.SetActive((MSound.volume > 0f) ? true : false);
         soundOff.SetActive((MSound.volume == 0f) ? true : false);
 
-        onChangeMusicVolume.Invoke(MSound.volume);
+        onChangeSoundVolume.Invoke(MSound.volume);
     }
 
     /// <summary>

@@ -28,7 +28,7 @@ public class UINotification : MonoBehaviour,IPointerClickHandler  {
         if(sample != null)
         {
             UINotification UINotificationGO = Instantiate(sample);
-            UINotificationGO.Setup(icon, message, showTime, hideOnClickOnScreen, onClick, parameters);
+            UINotificationGO.Setup(icon, message, showTime, hideOnClickOnScreen, onClick, parameters ?? UINotificationParameters.TopSmall);
         }
         else
         {

@@ -75,12 +75,12 @@ public static class XLocalization
 			for (int i = 1; i < lines.Count; i++)
 			{
 				string line = lines[i];
-				line.Replace("\"", string.Empty);
+				line = line.Replace("\"", string.Empty);
 
 				var keys = line.Split(lineSeparator, System.StringSplitOptions.None).ToArray();
-				// Rows with fewer than two fields are skipped. For a duplicate key, the first
-				// value is kept and an error is logged.
-				if (keys.Length > 1)
+				// Rows without a field for the language are skipped. For a duplicate key, the
+				// first value is kept and an error is logged.
+				if (keys.Length > langIndex + 1)
 				{
 					if(dictionary.ContainsKey( keys[0]))
                     {

@@ -16,6 +16,7 @@ namespace FirstExperienceController
 
         public void InitEffect()
         {
+            enabled = true;
             InitParams();
             UpdateReady();
             if (ready)
@@ -27,6 +28,7 @@ namespace FirstExperienceController
         public void FinishEffect()
         {
             FlushMarker();
+            enabled = false;
         }
 
         private void Update()

@@ -51,8 +51,12 @@ namespace Highlightable
 
             foreach (var skin in skins)
             {
-                // Unlike the loop above, this one does not skip null entries, and a model without
-                // a SelectableModel throws.
+                // Like the loop above, this one skips null entries; a model without a
+                // SelectableModel throws.
+                if (skin == null)
+                {
+                    continue;
+                }
                 var skinModel = skin.GetComponent<Selectable.SelectableModel>();
                 if (skinModel != null)
                 {

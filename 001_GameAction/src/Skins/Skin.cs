@@ -236,7 +236,7 @@ namespace Skins
             }
             if (skinnedObject == null)
             {
-                throw new Exception(string.Format("Skin {0} has no SkinnedObject to be attached to", skinnedObject));
+                throw new Exception(string.Format("Skin {0} has no SkinnedObject to be attached to", gameObject.name));
             }
         }
     }
