@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -68,6 +70,31 @@ public class ArmyTest : GameTest
     }
 
     [Fact]
+    public void KillingMoreUnitsThanTheReserveHeldLeavesNoneToPull()
+    {
+        StartCity();
+        int reserve = Generator.GetRemainingCount(UnitType.Tank);
+        var tanks = Enumerable.Range(0, reserve + 1).Select(i => Generator.PullUnit(UnitType.Tank)).ToList();
+        foreach (var tank in tanks)
+        {
+            tank.AddHealth(tank.MaxHealth);
+            tank.gameObject.SetActive(true);
+            tank.TakeDamage(tank.MaxHealth);
+        }
+        Assert.Null(Generator.PullUnit(UnitType.Tank));
+    }
+
+    [Fact]
+    public void APointBesideABuildingSpawnsNothing()
+    {
+        StartCity();
+        int spawned = Spawned("SpawnPointA").Length;
+        Active("SpawnPointA").transform.position = Active("BigHouse").transform.position;
+        Do("wait " + 2 * GameData.Instance.MaxSpawnCoolDown);
+        Assert.Equal(spawned, Spawned("SpawnPointA").Length);
+    }
+
+    [Fact]
     public void TriggerPointSpawnsWhileThePlayerIsInsideAndResetsWhenHeLeaves()
     {
         StartCity();
@@ -112,6 +139,44 @@ public class ArmyTest : GameTest
     }
 
     [Fact]
+    public void UnitsWaitWithoutErrorsWhileThereIsNoPlayerAndAttackHimWhenHeIsBack()
+    {
+        StartCity();
+        Game.Player.SetActive(false);
+        var console = Console.Out;
+        var log = new StringWriter();
+        Console.SetOut(log);
+        try
+        {
+            foreach (var type in new[] { UnitType.RifleSoldier, UnitType.Tank, UnitType.Helicopter, UnitType.Hulk })
+            {
+                RewardTest.BringUnitToPlayer(type, 9);
+            }
+            Do("wait 1");
+        }
+        finally
+        {
+            Console.SetOut(console);
+        }
+        Assert.DoesNotContain("Error:", log.ToString());
+        float health = Game.PlayerHealth.CurrentHealth;
+        Game.Player.SetActive(true);
+        Do("wait 3");
+        Assert.True(Game.PlayerHealth.CurrentHealth < health);
+    }
+
+    [Fact]
+    public void ATankWithThePlayerStraightBehindTurnsItsTowerToHim()
+    {
+        StartCity();
+        var tank = RewardTest.BringUnitToPlayer(UnitType.Tank, 20);
+        tank.transform.rotation = Game.Player.transform.rotation;
+        var tower = tank.GetComponentsInChildren<Transform>().Single(t => t.name == "Tower");
+        Do("wait 3");
+        Assert.True(tower.InverseTransformPoint(Game.Player.transform.position).z > 0f);
+    }
+
+    [Fact]
     public void HelicopterUsesMachineGunThenRocketsThenReturnsToThePoolAndAgainWhenReused()
     {
         StartCity();
@@ -142,5 +207,23 @@ public class ArmyTest : GameTest
             Assert.False(helicopter.gameObject.activeSelf);
             Assert.False(helicopter.IsDead);
         }
+    }
+
+    [Fact]
+    public void AReturningHelicopterGoesBackToThePoolWhenThePlayerIsFarAway()
+    {
+        StartCity();
+        var helicopter = RewardTest.BringUnitToPlayer(UnitType.Helicopter, 30);
+        var ai = helicopter.GetComponent<HelicopterAIController>();
+        var state = typeof(HelicopterAIController).GetField("_state", BindingFlags.Instance | BindingFlags.NonPublic);
+        for (int i = 0; i < 1000 && (HelicopterAiState)state.GetValue(ai) != HelicopterAiState.Return; i++)
+        {
+            Host.Frame();
+        }
+        Assert.Equal(HelicopterAiState.Return, (HelicopterAiState)state.GetValue(ai));
+        Game.Player.transform.position += new Vector3(0, 0, 200);
+        Do("wait 20");
+        Assert.False(helicopter.gameObject.activeSelf);
+        Assert.False(helicopter.IsDead);
     }
 }

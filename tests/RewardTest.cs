@@ -103,6 +103,22 @@ public class RewardTest : GameTest
     }
 
     [Fact]
+    public void TheNextRunStartsWithTheHealthLeftByTheLastHitOrByARestore()
+    {
+        StartCity();
+        Do("menu Player Test damage");
+        float left = Game.PlayerHealth.CurrentHealth;
+        StartCity();
+        Assert.Equal(left, Game.PlayerHealth.CurrentHealth);
+
+        Die();
+        Do("click RestoreHPAcceptButton");
+        Do("wait 0.1");
+        StartCity();
+        Assert.Equal(Game.PlayerHealth.MaxHealth, Game.PlayerHealth.CurrentHealth);
+    }
+
+    [Fact]
     public void StoredEnergyIsClampedToTheMaxAndTheMainPlantOffersTheReturn()
     {
         StartCity();

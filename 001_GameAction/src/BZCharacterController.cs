@@ -249,7 +249,7 @@ public class BZCharacterController : MonoBehaviour, IAbilityController
         {
             if (jump)
             {
-                _rigidbody.velocity = new Vector3(_rigidbody.velocity.x, _jumpPower, move.z * _rigidbody.velocity.x);
+                _rigidbody.velocity = new Vector3(_rigidbody.velocity.x, _jumpPower, _rigidbody.velocity.z);
                 _isGrounded = false;
                 _animator.applyRootMotion = false;
                 // A short ray right after the jump keeps the next check from grounding it again at

@@ -204,8 +204,8 @@ public class BigzillaHealth : DestructibleObject
         }
 
         
-        // This saves health from before the current hit is applied.
-        GameData.Instance.PlayerHealth = CurrentHealth;
+        // This saves health after the current hit; a killing hit is then saved by DestroyObject.
+        GameData.Instance.PlayerHealth = CurrentHealth - count;
         Game.LostHp += count;
         
         

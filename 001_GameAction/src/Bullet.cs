@@ -29,7 +29,7 @@ public class Bullet : MonoBehaviour
         }
 
         // Particles spawn on every collision, even when nothing is damaged.
-        ParticleSystem particles = Instantiate(_collisionParticlesPrefab, other.contacts[0].point, Quaternion.Euler(other.contacts[0].normal));
+        ParticleSystem particles = Instantiate(_collisionParticlesPrefab, other.contacts[0].point, Quaternion.LookRotation(other.contacts[0].normal));
         Destroy(particles.gameObject, particles.main.duration);
         // The bullet is destroyed on its first collision, so it never hits twice.
         Destroy(gameObject);

@@ -28,7 +28,7 @@ public class CarsGenerator : MonoBehaviour
     public void PlaceCars()
     {
         // At most 1000 attempts; the count of children is read again each pass because failed cars
-        // are removed with Destroy.
+        // are removed with DestroyImmediate.
         for (var i = 0; i < 1000; i ++)
         {
             _currentCarsCount = transform.childCount;
@@ -41,8 +41,8 @@ public class CarsGenerator : MonoBehaviour
                 {
                     if (Physics.CheckSphere(_navMeshHit.position, 2.0f, _collisionMask.value, QueryTriggerInteraction.Collide))
                     {
-                        // The first overlap ends the whole run, not just this attempt.
-                        return;
+                        // An overlap skips only this attempt.
+                        continue;
                     }
 
                     AddCar(_navMeshHit.position);
@@ -72,7 +72,7 @@ public class CarsGenerator : MonoBehaviour
         }
         else
         {
-            Destroy(carTransform.gameObject);
+            DestroyImmediate(carTransform.gameObject);
         }
     }
 

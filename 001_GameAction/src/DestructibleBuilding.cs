@@ -27,6 +27,10 @@ public class DestructibleBuilding : DestructibleObject
     [ContextMenu("Destroy")]
     public override void DestroyObject()
     {
+        if (IsDead)
+        {
+            return;
+        }
         base.DestroyObject();
         // Hides the intact mesh and removes its collider so the chunks do not collide with it.
         GetComponent<MeshRenderer>().enabled = false;

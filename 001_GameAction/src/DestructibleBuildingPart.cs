@@ -12,7 +12,7 @@ public class DestructibleBuildingPart : MonoBehaviour
         // these differ when the collider is a child of the rigidbody.
         if (other.gameObject.layer == LayerMask.NameToLayer("Props"))
         {
-            var obj = other.collider.gameObject.GetComponent<DestructibleObject>();
+            var obj = other.gameObject.GetComponent<DestructibleObject>();
             if (obj)
             {
                 obj.DestroyObject();

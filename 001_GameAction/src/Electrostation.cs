@@ -69,6 +69,10 @@ public class Electrostation : DestructibleBuilding
 
     public override void DestroyObject()
     {
+        if (IsDead)
+        {
+            return;
+        }
         if (_uiMarker != null)
         {
             Destroy(_uiMarker.gameObject);

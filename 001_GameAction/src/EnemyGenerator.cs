@@ -74,7 +74,7 @@ public class EnemyGenerator : MonoBehaviour
     {
         // Spawning stops for a type once its reserve reaches 0; reused units are handed back still
         // inactive.
-        if (_unitReserve[unitType] == 0)
+        if (_unitReserve[unitType] <= 0)
         {
             return null;
         }

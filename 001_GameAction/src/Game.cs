@@ -34,9 +34,9 @@ public class Game : MonoBehaviour {
         private set { 
             if(_currentState != value) {
                 _currentState = value;
-                // Throws NullReferenceException when no listener is attached, since
-                // OnChangeCurrentState is invoked without a null check.
-                OnChangeCurrentState.Invoke(_currentState);
+                if(OnChangeCurrentState != null) {
+                    OnChangeCurrentState.Invoke(_currentState);
+                }
             }           
         }
     }
@@ -268,6 +268,7 @@ public class Game : MonoBehaviour {
 
 	public void RestorePlayerHP() {
 		PlayerHealth.CurrentHealth = PlayerHealth.MaxHealth;
+		GameData.Instance.PlayerHealth = PlayerHealth.MaxHealth;
 		PlayerHealth.IsDie = false;
 	}
 

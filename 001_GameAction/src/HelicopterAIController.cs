@@ -73,7 +73,10 @@ public class HelicopterAIController : MonoBehaviour
         if (_attackTarget == null)
         {
             _attackTarget = GameObject.FindGameObjectWithTag("Player");
-            _attackTargetCollider = _attackTarget.GetComponent<Collider>();
+            if (_attackTarget != null)
+            {
+                _attackTargetCollider = _attackTarget.GetComponent<Collider>();
+            }
             return;
         }
 
@@ -95,8 +98,8 @@ public class HelicopterAIController : MonoBehaviour
         _navMeshAgent.isStopped = false;
 
         // Only the destination changes here; the state is kept for when the player comes back in
-        // range.
-        if (_currentDistanceToTarget > _attackDistance * 2f)
+        // range. A returning helicopter keeps running its Return case, wherever the player is.
+        if (_currentDistanceToTarget > _attackDistance * 2f && _state != HelicopterAiState.Return)
         {
             _navMeshAgent.SetDestination(_startPosition);
             _navMeshAgent.speed = _startNavMeshAgentSpeed;

@@ -110,6 +110,10 @@ public class HulkAIController : MonoBehaviour, IAbilityController
         if (_attackTarget == null)
         {
             _attackTarget = GameObject.FindGameObjectWithTag("Player");
+            if (_attackTarget == null)
+            {
+                return;
+            }
             _attackTargetCollider = _attackTarget.GetComponent<Collider>();
         }
 

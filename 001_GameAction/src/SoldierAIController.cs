@@ -101,6 +101,10 @@ public class SoldierAIController : MonoBehaviour
         if (_attackTarget == null)
         {
             _attackTarget = GameObject.FindGameObjectWithTag("Player");
+            if (_attackTarget == null)
+            {
+                return;
+            }
             _attackTargetCollider = _attackTarget.GetComponent<Collider>();
         }
 

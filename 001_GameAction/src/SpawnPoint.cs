@@ -220,7 +220,7 @@ public class SpawnPoint : MonoBehaviour
         spawnPosition = navMeshHit.position;
         
         // check if spawn position is free from buildings
-        if (Physics.CheckSphere(spawnPosition, 15f, 1 << _collisionMask.value))
+        if (Physics.CheckSphere(spawnPosition, 15f, _collisionMask.value))
             return;
         
         // Cheap position checks run before pulling, so a rejected position never takes a unit out

@@ -46,7 +46,10 @@ public class TankAIController : MonoBehaviour
         if (_attackTarget == null)
         {
             _attackTarget = GameObject.FindGameObjectWithTag("Player");
-            _attackTargetCollider = _attackTarget.GetComponent<Collider>();
+            if (_attackTarget != null)
+            {
+                _attackTargetCollider = _attackTarget.GetComponent<Collider>();
+            }
         }
         else
         {
@@ -78,7 +81,7 @@ public class TankAIController : MonoBehaviour
 
     /// <summary>
     /// Returns the target's normalized local x while it is in front; behind the tower it turns at
-    /// full speed toward the nearer side, and 0 inside the ±0.1 band.
+    /// full speed toward the nearer side, to the right when straight behind.
     /// </summary>
     private float GetHorizontalRotationSpeed(Transform centerPoint, Vector3 targetPoint)
     {
@@ -90,12 +93,12 @@ public class TankAIController : MonoBehaviour
 
         }
 
-        if (localPoint.x > 0.1f)
+        if (localPoint.x >= 0.0f)
         {
             return 1.0f;
         }
 
-        if (localPoint.x < -0.1f)
+        if (localPoint.x < 0.0f)
         {
             return -1.0f;
         }
