@@ -63,10 +63,10 @@ public class LanguageTest : GameTest
     }
 
     [Fact]
-    public void LocFileSkipsItsHeaderKeepsTheFirstOfDuplicateKeysAndBreaksLinesAtNL()
+    public void LocFileSkipsItsHeaderKeepsTheFirstOfDuplicateKeysBreaksLinesAtNLDropsQuotesAndSkipsRowsWithoutTheLanguage()
     {
         string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", "parse-test.txt");
-        File.WriteAllText(file, "Key\tEnglish\tRussian\nGreeting\tHello\tПривет<NL>мир\nGreeting\tHi\tЗдравствуй\nBye|Bye|Пока\n");
+        File.WriteAllText(file, "Key\tEnglish\tRussian\nGreeting\tHello\tПривет<NL>мир\nGreeting\tHi\tЗдравствуй\nBye|Bye|Пока\nQuoted\t\"Hello, world\"\t\"Привет, мир\"\nEnglishOnly\tAlone\n");
         XLocalization.filePath = "Localization/parse-test";
         try
         {
@@ -75,24 +75,6 @@ public class LanguageTest : GameTest
             Assert.Equal("Привет\nмир", XLocalization.Get("Greeting"));
             Assert.Equal("Пока", XLocalization.Get("Bye"));
             Assert.Equal("Unknown", XLocalization.Get("Unknown"));
-        }
-        finally
-        {
-            XLocalization.filePath = "Localization/loc";
-            SetLanguage(0, "English");
-            File.Delete(file);
-        }
-    }
-
-    [Fact]
-    public void LocFileDropsQuotesAndSkipsRowsWithoutTheLanguageColumn()
-    {
-        string file = Path.Combine(AppContext.BaseDirectory, "Resources", "Localization", "quote-test.txt");
-        File.WriteAllText(file, "Key\tEnglish\tRussian\nQuoted\t\"Hello, world\"\t\"Привет, мир\"\nEnglishOnly\tAlone\n");
-        XLocalization.filePath = "Localization/quote-test";
-        try
-        {
-            SetLanguage(1, "Russian");
             Assert.Equal("Привет, мир", XLocalization.Get("Quoted"));
             Assert.Equal("EnglishOnly", XLocalization.Get("EnglishOnly"));
         }
