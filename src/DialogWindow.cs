@@ -82,12 +82,12 @@ public class DialogWindow : Window
 	/// </summary>
 	private void Accept()
 	{
-		bool flag = false;
+		bool close = false;
 		if (_context.OnAccept != null)
 		{
-			flag = _context.OnAccept(this);
+			close = _context.OnAccept(this);
 		}
-		if (flag)
+		if (close)
 		{
 			Close();
 		}
@@ -95,12 +95,12 @@ public class DialogWindow : Window
 
 	private void Discard()
 	{
-		bool flag = false;
+		bool close = false;
 		if (_context.OnDiscard != null)
 		{
-			flag = _context.OnDiscard(this);
+			close = _context.OnDiscard(this);
 		}
-		if (flag)
+		if (close)
 		{
 			Close();
 		}
