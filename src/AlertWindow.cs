@@ -13,8 +13,8 @@ public class AlertWindow : MonoBehaviour
     /// </summary>
     public static AlertWindow Show(string text)
     {
-        AlertWindow prefub = Resources.Load<AlertWindow>("AlertWindow");
-        AlertWindow alert = Instantiate(prefub);
+        AlertWindow prefab = Resources.Load<AlertWindow>("AlertWindow");
+        AlertWindow alert = Instantiate(prefab);
 
         text = XLocalization.Get(text);
 

@@ -32,9 +32,9 @@ public class BindText : MonoBehaviour, IBinder<object>
         };
     }
 
-    private void OnOnValueChanged(object obj)
+    private void OnOnValueChanged(object value)
     {
-        _textComponent.text = string.Format(_formatString, obj);
+        _textComponent.text = string.Format(_formatString, value);
     }
 
     public void UnbindData()

@@ -94,8 +94,8 @@ public class SettingsWindow : Window
         _musicButtonText.text = MMusic.volume > 0 ? XLocalization.Get("ON") : XLocalization.Get("OFF");
 	}
 
-    public void OnChangeGraphicSettings(int val)
+    public void OnChangeGraphicSettings(int qualityLevel)
     {
-        GTAQualitySettingsParams.SavedQualitySetting = val;
+        GTAQualitySettingsParams.SavedQualitySetting = qualityLevel;
     }
 }

@@ -24,11 +24,11 @@ public class UINotification : MonoBehaviour,IPointerClickHandler  {
     /// </summary>
     public static void ShowNotification(Sprite icon,string message,float showTime = 0, bool hideOnClickOnScreen = false,UINotificationClickHandler onClick = null,UINotificationParameters parameters = null)
     {
-        UINotification sample = Resources.Load<UINotification>(PREFAB_NAME);
-        if(sample != null)
+        UINotification prefab = Resources.Load<UINotification>(PREFAB_NAME);
+        if(prefab != null)
         {
-            UINotification UINotificationGO = Instantiate(sample);
-            UINotificationGO.Setup(icon, message, showTime, hideOnClickOnScreen, onClick, parameters ?? UINotificationParameters.TopSmall);
+            UINotification notification = Instantiate(prefab);
+            notification.Setup(icon, message, showTime, hideOnClickOnScreen, onClick, parameters ?? UINotificationParameters.TopSmall);
         }
         else
         {
