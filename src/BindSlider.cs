@@ -53,13 +53,13 @@ public class BindSlider : MonoBehaviour, IBinder<float>
         }
     }
 
-    private void MaxValueOnOnValueChanged(float f)
+    private void MaxValueOnOnValueChanged(float value)
     {
-        _slider.maxValue = f;
+        _slider.maxValue = value;
     }
 
-    private void StartValueOnOnValueChanged(float f)
+    private void StartValueOnOnValueChanged(float value)
     {
-        _slider.value = f;
+        _slider.value = value;
     }
 }

@@ -17,13 +17,13 @@ public class CityData
         {
             // The previous state is kept so OnCityCaptured can be decided after the field is
             // overwritten.
-            var tmp = captureProgress;
+            var previousProgress = captureProgress;
             captureProgress = value;
             // calling OnTypeChanged event
             if (OnTypeChanged != null)
                 OnTypeChanged.Invoke();
             // This fires when the previous state is available and the new one is not.
-            if (tmp == CityCaptureProgress.available && value != CityCaptureProgress.available)
+            if (previousProgress == CityCaptureProgress.available && value != CityCaptureProgress.available)
                 // calling OnCityCaptured event
                 if (OnCityCaptured != null)
                     OnCityCaptured.Invoke();

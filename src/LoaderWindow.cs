@@ -41,12 +41,12 @@ public class LoaderWindow : Window
 			float requiredEnergyCount = GameData.Instance.GetRequiredEnergyCount(2);
 			// Stored energy as a percentage of the energy required for 2, e.g. 30 of 120 shows
 			// "25%".
-			float num = (float)Game.StoredEnergy / requiredEnergyCount * 100f;
+			float energyPercent = (float)Game.StoredEnergy / requiredEnergyCount * 100f;
 			float requiredXP = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel) -
 			                   GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel - 1);
 
 			_customInfoPanel.gameObject.SetActive(true);
-			_energyPercentage.text = string.Format("{0}%", num.ToString("0"));
+			_energyPercentage.text = string.Format("{0}%", energyPercent.ToString("0"));
 			// Rifle and bazooka soldiers are counted together as units.
 			_killedUnitsValue.text = (Game.KilledUnits[UnitType.RifleSoldier] + Game.KilledUnits[UnitType.BazookaSoldier])
 				.ToString();

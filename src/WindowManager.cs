@@ -424,9 +424,9 @@ public class WindowManager : MonoBehaviour, IWindowManager
             percents = 1;
         }
 
-        string test = XLocalization.Get("25windowquestion");
+        string questionText = XLocalization.Get("25windowquestion");
 
-        string question = test.Replace("{percent}", percents.ToString("0") + "%");
+        string question = questionText.Replace("{percent}", percents.ToString("0") + "%");
 
         // Shows the percent the player would reach after the ad: 30 stored with a bonus of 2 and
         // 200 needed gives 30%.
@@ -448,8 +448,8 @@ public class WindowManager : MonoBehaviour, IWindowManager
         float previousLevel = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel - 1);
         // Experience needed within the current level only: 500 for this level minus 300 for the
         // previous one is 200.
-        float needEnergy = nextLevel - previousLevel;
-        float percents = (Game.StoredXp / needEnergy) * 100f;
+        float needXp = nextLevel - previousLevel;
+        float percents = (Game.StoredXp / needXp) * 100f;
 
         if (percents > 0 && percents < 1)
         {
