@@ -38,8 +38,8 @@ public class LoaderWindow : Window
 		// Battle stats are shown only when the active scene is Level1.
 		if (SceneManager.GetActiveScene().name == "Level1")
 		{
-			float requiredEnergyCount = GameData.Instance.GetRequiredEnergyCount(2);
-			// Stored energy as a percentage of the energy required for 2, e.g. 30 of 120 shows
+			float requiredEnergyCount = GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
+			// Stored energy as a percentage of the energy required for the last child level, e.g. 30 of 120 shows
 			// "25%".
 			float energyPercent = (float)Game.StoredEnergy / requiredEnergyCount * 100f;
 			float requiredXP = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel) -

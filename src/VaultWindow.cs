@@ -284,7 +284,7 @@ public class VaultWindow : Window
     private void UpdateChildSliderValue(bool force)
     {
         int currnetEnergy = GameData.Instance.ChildCurrentXP;
-        float requiredEnergy = GameData.Instance.GetRequiredEnergyCount(2);
+        float requiredEnergy = GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
         // Float division because requiredEnergy is a float; an int divisor would truncate every
         // fraction to 0.
         float persentage = currnetEnergy / requiredEnergy;

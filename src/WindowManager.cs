@@ -366,7 +366,7 @@ public class WindowManager : MonoBehaviour, IWindowManager
     public DialogWindow ShowQuickEndGameDialogWindow()
     {
         float needEnergy = 0f;
-        needEnergy += GameData.Instance.GetRequiredEnergyCount(2);
+        needEnergy += GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
         float ss = Game.StoredEnergy;
         // Percent of the energy needed for level 2: 30 stored out of 200 needed gives 15%.
         float percents = (ss / needEnergy) * 100f;
@@ -389,7 +389,7 @@ public class WindowManager : MonoBehaviour, IWindowManager
     private DialogWindow ShowTakeEnergyWindow()
     {
         float needEnergy = 0f;
-        needEnergy += GameData.Instance.GetRequiredEnergyCount(2);
+        needEnergy += GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
         float percents = (Game.StoredEnergy / needEnergy) * 100f;
 
         if (percents > 0 && percents < 1)
@@ -415,7 +415,7 @@ public class WindowManager : MonoBehaviour, IWindowManager
     private DialogWindow ShowAdsOfferDialogWindow()
     {
         float needEnergy = 0f;
-        needEnergy += GameData.Instance.GetRequiredEnergyCount(2);
+        needEnergy += GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
         float stored = Game.StoredEnergy;
         float percents = (stored / needEnergy) * 100f;
 
