@@ -37,7 +37,7 @@ public class AlertWindow : MonoBehaviour
     private void Close()
     {
         UIManager.Remove(GetComponent<Canvas>());
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 
 

@@ -64,16 +64,16 @@ public class LoaderWindow : Window
 	protected override void Update()
 	{
 		base.Update();
-		this.SetValue(LevelLoader.LoadingProgress);
-		this._loadingSlider.value = this.targetValue;
+		SetValue(LevelLoader.LoadingProgress);
+		_loadingSlider.value = targetValue;
 		// Moves to the end of its siblings each frame so it draws over other windows.
-		base.transform.SetAsLastSibling();
+		transform.SetAsLastSibling();
 	}
 
 	public void SetValue(float value)
 	{
-		this.targetValue = value;
+		targetValue = value;
 		// Progress 0..1 shown as a whole percent, truncated and clamped, e.g. 0.456 shows "45%".
-		this._percentageText.text = string.Format("{0}%", Mathf.Clamp((int)(value * 100f), 0, 100));
+		_percentageText.text = string.Format("{0}%", Mathf.Clamp((int)(value * 100f), 0, 100));
 	}
 }

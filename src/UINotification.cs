@@ -123,7 +123,7 @@ public class UINotification : MonoBehaviour,IPointerClickHandler  {
 
     public void Close()
     {
-        Destroy(this.gameObject);
+        Destroy(gameObject);
     }
 
     IEnumerator CloseDelayed(float time)
