@@ -73,9 +73,8 @@ public class CityData
         // Writing the field skips OnTimeChanged. The setter below still raises the type events.
         seconds = PlayerPrefs.GetFloat(string.Format("{0}{1}", timeSaveKey, index), 0);
 
-        var tmp = (CityCaptureProgress)PlayerPrefs.GetInt(string.Format(
+        CaptureProgress = (CityCaptureProgress)PlayerPrefs.GetInt(string.Format(
         "{0}{1}", buttonTypeSaveKey, index), 1);
-        CaptureProgress = tmp;
     }
 
     public void SaveCityButtonInfo(int index)

@@ -41,9 +41,7 @@ public class LoaderWindow : Window
 			float requiredEnergyCount = GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
 			// Stored energy as a percentage of the energy required for the last child level, e.g. 30 of 120 shows
 			// "25%".
-			float energyPercent = (float)Game.StoredEnergy / requiredEnergyCount * 100f;
-			float requiredXP = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel) -
-			                   GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel - 1);
+			float energyPercent = Game.StoredEnergy / requiredEnergyCount * 100f;
 
 			_customInfoPanel.gameObject.SetActive(true);
 			_energyPercentage.text = string.Format("{0}%", energyPercent.ToString("0"));

@@ -367,9 +367,8 @@ public class WindowManager : MonoBehaviour, IWindowManager
     {
         float needEnergy = 0f;
         needEnergy += GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
-        float ss = Game.StoredEnergy;
         // Percent of the energy needed for level 2: 30 stored out of 200 needed gives 15%.
-        float percents = (ss / needEnergy) * 100f;
+        float percents = (Game.StoredEnergy / needEnergy) * 100f;
 
         // Values strictly between 0 and 1 are raised to 1 so that any non-zero amount never shows
         // as "0%".
