@@ -74,7 +74,7 @@ public class CityData
         seconds = PlayerPrefs.GetFloat(string.Format("{0}{1}", timeSaveKey, index), 0);
 
         CaptureProgress = (CityCaptureProgress)PlayerPrefs.GetInt(string.Format(
-        "{0}{1}", buttonTypeSaveKey, index), 1);
+        "{0}{1}", buttonTypeSaveKey, index), (int)CityCaptureProgress.available);
     }
 
     public void SaveCityButtonInfo(int index)
