@@ -249,8 +249,8 @@ public class WindowManager : MonoBehaviour, IWindowManager
 
     private bool UpResistanceOnAccept(Window window)
     {
-        // With no points left nothing changes and the dialog stays open, yet true is still
-        // returned to the dialog.
+        // With no points left nothing changes, but true is still returned, so the dialog closes
+        // itself.
         if (GameData.Instance.AbilityPoints > 0)
         {
             MediatorUnityAnalytics.SendEvent("first_upgrade_skill", null, true);
