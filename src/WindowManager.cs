@@ -443,11 +443,11 @@ public class WindowManager : MonoBehaviour, IWindowManager
 
     private DialogWindow ShowXPDialogWindow()
     {
-        float nextLevel = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel);
-        float previousLevel = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel - 1);
+        float nextLevelXp = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel);
+        float previousLevelXp = GameData.Instance.GetRequiredExperienceCount(GameData.Instance.PlayerLevel - 1);
         // Experience needed within the current level only: 500 for this level minus 300 for the
         // previous one is 200.
-        float needXp = nextLevel - previousLevel;
+        float needXp = nextLevelXp - previousLevelXp;
         float percents = (Game.StoredXp / needXp) * 100f;
 
         if (percents > 0 && percents < 1)
