@@ -143,10 +143,10 @@ public class BZCharacterController : MonoBehaviour, IAbilityController
         }
     }
 
-    public void InGround(int val)
+    public void InGround(int state)
     {
         // 1 means now underground; any other value means surfaced.
-        if (val == 1)
+        if (state == 1)
         {
             Game.JumpCount++;
             _inGround = true;
@@ -175,9 +175,9 @@ public class BZCharacterController : MonoBehaviour, IAbilityController
         // Underground the capsule shrinks to height 3, radius 1, centre 1.5, keeping its bottom at
         // the pivot. Surfacing restores the sizes captured in InitComponents, with the centre at
         // half height.
-        _capsule.height = val == 1 ? 3f : _startCapsuleHeight;
-        _capsule.center = val == 1 ? Vector3.up * 1.5f : Vector3.up * _startCapsuleHeight / 2f;
-        _capsule.radius = val == 1 ? 1f : _startCapsuleRadius;
+        _capsule.height = state == 1 ? 3f : _startCapsuleHeight;
+        _capsule.center = state == 1 ? Vector3.up * 1.5f : Vector3.up * _startCapsuleHeight / 2f;
+        _capsule.radius = state == 1 ? 1f : _startCapsuleRadius;
     }
 
     private void InitComponents()

@@ -186,11 +186,11 @@ public class Game : MonoBehaviour {
 
 		// Player height in world units is the capsule height scaled by the player's Y scale, e.g.
 		// height 2 with scale 3 gives 6; buildings shorter than that count as small.
-		float p = PlayerController.Capsule.height * Player.transform.localScale.y;
-		Collider b = building.gameObject.GetComponent<Collider>();
+		float playerHeight = PlayerController.Capsule.height * Player.transform.localScale.y;
+		Collider buildingCollider = building.gameObject.GetComponent<Collider>();
 		// A building without a Collider sends no size event but is still counted and rewarded.
-		if(b) {
-			if(p > b.bounds.size.y) {
+		if(buildingCollider) {
+			if(playerHeight > buildingCollider.bounds.size.y) {
 				MediatorUnityAnalytics.SendEvent("small_house", null, false);
 				MediatorUnityAnalytics.SendEvent("first_small_house", null, true);
 			} else {

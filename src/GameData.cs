@@ -661,8 +661,8 @@ public class GameData
         var mod2 = _playerDamageResistance2Mod;  
         
         var levelMod = ResistanceAbility;
-        var res = startResistance*(mod1 * levelMod + 1 + mod2) / ((float) levelMod + 1 + mod2);
-        return res;
+        var resistance = startResistance*(mod1 * levelMod + 1 + mod2) / ((float) levelMod + 1 + mod2);
+        return resistance;
     }
 
     /// <summary>
@@ -889,8 +889,8 @@ public class GameData
                 var tankReloadTime = 4f * unitReloadTime;
                 return tankReloadTime;
             case UnitType.Helicopter:
-                var unitRange = GetUnitReloadTime(UnitType.RifleSoldier);
-                var helicopterReloadTime = 2f * unitRange;
+                var rifleReloadTime = GetUnitReloadTime(UnitType.RifleSoldier);
+                var helicopterReloadTime = 2f * rifleReloadTime;
                 return helicopterReloadTime;
             default:
                 return 0;
