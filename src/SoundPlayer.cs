@@ -6,7 +6,7 @@ using System;
 public class SoundPlayer : MonoBehaviour
 {
     public static SoundPlayer Instance;
-    AudioSource au;
+    AudioSource _audioSource;
     
 
     [SerializeField]
@@ -20,8 +20,8 @@ public class SoundPlayer : MonoBehaviour
 
 	void Start ()
     {
-        au = GetComponent<AudioSource>();
-        au.playOnAwake = false;
+        _audioSource = GetComponent<AudioSource>();
+        _audioSource.playOnAwake = false;
 	}
 
     void Update()
@@ -41,13 +41,13 @@ public class SoundPlayer : MonoBehaviour
 
     public void Play(AudioClip clip)
     {
-        au.PlayOneShot(clip, MSound.volume);
+        _audioSource.PlayOneShot(clip, MSound.volume);
     }
 
     public void Play(AudioClip clip, float volume)
     {
         // The volume is scaled by MSound.volume, so 0.5 with an MSound volume of 0.8 plays at 0.4.
-        au.PlayOneShot(clip, volume * MSound.volume);
+        _audioSource.PlayOneShot(clip, volume * MSound.volume);
     }
 
     public void PlayAtPoint(AudioClip clip, Vector3 point)
