@@ -14,7 +14,7 @@ public class DestroyedXPUpdater : MonoBehaviour {
 
         // Share of that level's XP earned from buildings; 12 buildings at 5 XP against 100 shows
         // "60%".
-        var xpPercent = (float)buildingRewardXP / requiredXPForLevelUp*100;
+        var xpPercent = buildingRewardXP / requiredXPForLevelUp*100;
         text.text = string.Format("<color=#00FF24FF>{0}% {1}</color>", xpPercent.ToString("0"), XLocalization.Get("XP"));
     }
 } 

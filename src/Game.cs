@@ -241,7 +241,7 @@ public class Game : MonoBehaviour {
 			// the reported values are already reduced.
 			StoredEnergy *= GameData.Instance.Penalty;
 			// The result is truncated toward zero, e.g. 15 XP with a Penalty of 0.5 gives 7.
-			StoredXp = (int)( (float)StoredXp * GameData.Instance.Penalty );
+			StoredXp = (int)( StoredXp * GameData.Instance.Penalty );
 			MediatorUnityAnalytics.SendEvent("finish_city_die",GetParameters(), false);
 		}
 

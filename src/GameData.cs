@@ -671,7 +671,7 @@ public class GameData
     public float GetBigZillaHeight(float startHeight)
     {
         var level = GetHeightAbility();
-        var height = startHeight * (2f * level + 1f) / ((float)level + 1f);
+        var height = startHeight * (2f * level + 1f) / (level + 1f);
         return height;
     }
 
@@ -736,7 +736,7 @@ public class GameData
     {
         var startAttackDamage = (_playerAttackDamage);
         var ability = (GetHeightAbility());
-        var attackDamage = startAttackDamage * (2f * ability + 1f) / ((float) ability + 1f);
+        var attackDamage = startAttackDamage * (2f * ability + 1f) / (ability + 1f);
         return attackDamage;
     }
 
