@@ -126,7 +126,7 @@ public class Game : MonoBehaviour {
 		PlayerHealth.OnBigZillaDie += OnBigZillaDie;
 		// Delayed by half a second, so analytics is sent only if this Game object still exists
 		// then.
-		this.Invoke(nameof(SendAnalitycs),0.5f);
+		Invoke(nameof(SendAnalitycs),0.5f);
 	}
 
 	void SendAnalitycs() {

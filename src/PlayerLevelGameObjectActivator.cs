@@ -7,6 +7,6 @@ public class PlayerLevelGameObjectActivator : MonoBehaviour
 	void Awake () {
 		// The object stays active only when the player level is at least Level; this runs once, in
 		// Awake.
-		this.gameObject.SetActive(GameData.Instance.PlayerLevel >= Level);
+		gameObject.SetActive(GameData.Instance.PlayerLevel >= Level);
 	}
 }
