@@ -84,8 +84,7 @@ public class BZCharacterController : MonoBehaviour, IAbilityController
         }
 
         // Animation playback scales with move speed; a speed of 13.5 gives a multiplier of 1.5.
-        var t = _moveSpeed / 9f;
-        _animator.SetFloat(_moveSpeedMultiplierHash, t);
+        _animator.SetFloat(_moveSpeedMultiplierHash, _moveSpeed / 9f);
     }
 
     public void Move(Vector3 move, bool jump)
@@ -221,8 +220,7 @@ public class BZCharacterController : MonoBehaviour, IAbilityController
         _moveSpeed = GameData.Instance.GetBigzillaSpeed();
         _turnSpeed = GameData.Instance.GetBigzillaTurnSpeed();
 
-        var t = _moveSpeed / 9f;
-        _animator.SetFloat(_moveSpeedMultiplierHash, t);
+        _animator.SetFloat(_moveSpeedMultiplierHash, _moveSpeed / 9f);
         _animator.SetFloat(_attackSpeedMultiplierHash, GameData.Instance.AttackAnimationSpeed);
         _animator.SetFloat(_jumpSpeedMultiplierHash, GameData.Instance.JumpAnimationSpeed);
         // InGround copies this into _oxygenTime, so it must be set before the first burrow.
@@ -335,8 +333,7 @@ public class BZCharacterController : MonoBehaviour, IAbilityController
     public Ability GetAbility(string id)
     {
         // Returns null when no ability has this id.
-        var ability = _abilities.Find(a => a.AbilityId == id);
-        return ability;
+        return _abilities.Find(a => a.AbilityId == id);
     }
 
     public void InitiliazeAbilities()

@@ -457,9 +457,7 @@ public class GameData
             return null;
         }
 
-        var deserializedData = JsonUtility.FromJson<GameData>(dataAsJson);
-
-        return deserializedData;
+        return JsonUtility.FromJson<GameData>(dataAsJson);
     }
     
     private void SaveJSONParameters()
@@ -699,8 +697,7 @@ public class GameData
 
     public float GetBigzillaAttackRadius()
     {
-        var attackRadius = (_playerAttackRadius);
-        return attackRadius;
+        return _playerAttackRadius;
     }
 
     /// <summary>
