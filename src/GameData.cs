@@ -705,10 +705,10 @@ public class GameData
     /// </summary>
     public float GetPlayerJumpAttackRadius()
     {
-        var startAttackRadius = (_playerJumpAttackRadius);
+        var startAttackRadius = _playerJumpAttackRadius;
         
-        var mod1 = (_playerJumpAttackRadius1Mod);
-        var mod2 = (_playerJumpAttackRadius2Mod);  
+        var mod1 = _playerJumpAttackRadius1Mod;
+        var mod2 = _playerJumpAttackRadius2Mod;  
         
         var levelMod = HeightAbility;
         var radius = startAttackRadius*(mod1 * levelMod + 1 + mod2) / ((float) levelMod + 1 + mod2);
@@ -731,8 +731,8 @@ public class GameData
     /// </summary>
     public float GetBigzillaAttackDamage()
     {
-        var startAttackDamage = (_playerAttackDamage);
-        var ability = (GetHeightAbility());
+        var startAttackDamage = _playerAttackDamage;
+        var ability = GetHeightAbility();
         var attackDamage = startAttackDamage * (2f * ability + 1f) / (ability + 1f);
         return attackDamage;
     }
