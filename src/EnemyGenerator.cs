@@ -124,7 +124,7 @@ public class EnemyGenerator : MonoBehaviour
     {
         // Tries a spot 100 units ahead of the player, which must be within 1 unit of any navmesh
         // area.
-        if (NavMesh.SamplePosition(Game.Player.transform.position + Game.Player.transform.forward * 100, out _navMeshHit, 1.0f, -1))
+        if (NavMesh.SamplePosition(Game.Player.transform.position + Game.Player.transform.forward * 100, out _navMeshHit, 1.0f, NavMesh.AllAreas))
         {
             for (var i = 0; i < _spawnPoints.Length; i ++)
             {

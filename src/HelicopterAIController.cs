@@ -85,7 +85,7 @@ public class HelicopterAIController : MonoBehaviour
         {
             NavMeshHit hitInfo;
 
-            if (NavMesh.SamplePosition(_transform.position, out hitInfo, 1000f, -1))
+            if (NavMesh.SamplePosition(_transform.position, out hitInfo, 1000f, NavMesh.AllAreas))
             {
                 _navMeshAgent.Warp(hitInfo.position);
             }
