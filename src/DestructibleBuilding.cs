@@ -83,7 +83,7 @@ public class DestructibleBuilding : DestructibleObject
         
         
         // Notifies parent components by message as well as through the OnDestroyBuilding delegate.
-        base.SendMessageUpwards("OnDestroyBuilding", this, SendMessageOptions.DontRequireReceiver);
+        SendMessageUpwards("OnDestroyBuilding", this, SendMessageOptions.DontRequireReceiver);
 
         if (OnDestroyBuilding != null)
         {

@@ -36,8 +36,8 @@ public class SpawnPoint : MonoBehaviour
     private void Awake()
     {
         // Grab required components
-        _enemyGenerator = this.GetComponentInParent<EnemyGenerator>();
-        _transform = this.transform;
+        _enemyGenerator = GetComponentInParent<EnemyGenerator>();
+        _transform = transform;
     }
 
     private void Start()
@@ -230,7 +230,7 @@ public class SpawnPoint : MonoBehaviour
             return;
 
         unit.AddHealth(unit.MaxHealth);
-        unit.transform.SetParent(this.transform);
+        unit.transform.SetParent(transform);
         unit.transform.position = spawnPosition;
         
         UnityEngine.AI.NavMeshAgent agent = unit.GetComponent<UnityEngine.AI.NavMeshAgent>();

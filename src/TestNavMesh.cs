@@ -44,7 +44,7 @@ public class TestNavMesh : MonoBehaviour
 
         pimitives.Add(g);
 
-        g.transform.SetParent(this.transform);
+        g.transform.SetParent(transform);
         g.transform.position = pos;
     }
 }
