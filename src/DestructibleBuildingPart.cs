@@ -12,10 +12,10 @@ public class DestructibleBuildingPart : MonoBehaviour
         // these differ when the collider is a child of the rigidbody.
         if (other.gameObject.layer == LayerMask.NameToLayer("Props"))
         {
-            var obj = other.gameObject.GetComponent<DestructibleObject>();
-            if (obj)
+            var destructible = other.gameObject.GetComponent<DestructibleObject>();
+            if (destructible)
             {
-                obj.DestroyObject();
+                destructible.DestroyObject();
             }
         }
 

@@ -64,11 +64,11 @@ public class Rifle : Weapon
         // damage mask layers.
         if (Physics.Raycast(_particleSystem.transform.position, _particleSystem.transform.forward, out _hit, 1000f, _damageMask.value))
         {
-            DestructibleObject destruct = _hit.collider.GetComponent<DestructibleObject>();
+            DestructibleObject destructible = _hit.collider.GetComponent<DestructibleObject>();
 
-            if (destruct)
+            if (destructible)
             {
-                destruct.TakeDamage(Damage, DamageType.Unsigned);
+                destructible.TakeDamage(Damage, DamageType.Unsigned);
             }
         }
     }
