@@ -8,7 +8,7 @@ public class TestNavMesh : MonoBehaviour
 {
     public Transform _targetPos;
     public Transform _car;
-    private List<GameObject> pimitives = new List<GameObject>();
+    private List<GameObject> primitives = new List<GameObject>();
 
     void Start()
     {
@@ -18,33 +18,33 @@ public class TestNavMesh : MonoBehaviour
     private void Work()
     {
         // The out argument overwrites this array; it is only an initial value.
-        Vector3[] dfg = new Vector3[0];
-        StaticDrivingByRoadsPathBuilder.CalculatePathByRoads(_car, _targetPos.position, out dfg);
+        Vector3[] path = new Vector3[0];
+        StaticDrivingByRoadsPathBuilder.CalculatePathByRoads(_car, _targetPos.position, out path);
 
         ClearPrimitives();
 
-        foreach (var VARIABLE in dfg)
+        foreach (var point in path)
         {
-            CreatePrimitive(VARIABLE);
+            CreatePrimitive(point);
         }
     }
 
     private void ClearPrimitives()
     {
-        foreach (GameObject gameObject in pimitives)
+        foreach (GameObject primitive in primitives)
         {
-            Destroy(gameObject);
+            Destroy(primitive);
         }
-        pimitives.Clear();
+        primitives.Clear();
     }
 
     private void CreatePrimitive(Vector3 pos)
     {
-        GameObject g = GameObject.CreatePrimitive(PrimitiveType.Cube);
+        GameObject primitive = GameObject.CreatePrimitive(PrimitiveType.Cube);
 
-        pimitives.Add(g);
+        primitives.Add(primitive);
 
-        g.transform.SetParent(transform);
-        g.transform.position = pos;
+        primitive.transform.SetParent(transform);
+        primitive.transform.position = pos;
     }
 }
