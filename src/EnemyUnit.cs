@@ -31,9 +31,9 @@ public class EnemyUnit : DestructibleObject
         _currentHealth = _maxHealth;
     }
 
-    public override void TakeDamage(float count, DamageType damage = DamageType.Unsigned)
+    public override void TakeDamage(float count, DamageType damageType = DamageType.Unsigned)
     {
-        base.TakeDamage(count, damage);
+        base.TakeDamage(count, damageType);
     }
 
     public override void AddHealth(float count)
