@@ -133,15 +133,15 @@ public class DestructibleBuilding : DestructibleObject
     [ContextMenu("Clear")]
     public void Clear()
     {
-        var _childsTransforms = gameObject.GetComponentsInChildren<Transform>(true);
+        var childTransforms = gameObject.GetComponentsInChildren<Transform>(true);
 
-        foreach (var t in _childsTransforms)
+        foreach (var t in childTransforms)
         {
             if (t != transform)
             {
-                var meshCollider = t.GetComponents<MeshCollider>();
+                var meshColliders = t.GetComponents<MeshCollider>();
 
-                foreach (var col in meshCollider)
+                foreach (var col in meshColliders)
                 {
                     DestroyImmediate(col);
                 }
@@ -153,11 +153,11 @@ public class DestructibleBuilding : DestructibleObject
                     DestroyImmediate(rb);
                 }
 
-                var cps = t.GetComponents<DestructibleBuildingPart>();
+                var parts = t.GetComponents<DestructibleBuildingPart>();
 
-                foreach (var cp in cps)
+                foreach (var part in parts)
                 {
-                    DestroyImmediate(cp);
+                    DestroyImmediate(part);
                 }
             }
         }
