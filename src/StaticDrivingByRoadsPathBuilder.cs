@@ -32,9 +32,9 @@ public class StaticDrivingByRoadsPathBuilder
 
                 if (AreasBlockedForSpawn.Count > 0)
                 {
-                    foreach (Transform trach in AreasBlockedForSpawn)
+                    foreach (Transform area in AreasBlockedForSpawn)
                     {
-                        Vector3 localPos = trach.InverseTransformPoint(position);
+                        Vector3 localPos = area.InverseTransformPoint(position);
 
                         // The local-space test against ±0.5 matches a unit cube scaled by the
                         // area's transform, so the transform's scale sets the box size.
@@ -60,24 +60,24 @@ public class StaticDrivingByRoadsPathBuilder
     }
 
     // get random target on navmesh
-    public static Vector3 GetRandomTargetPosition(Vector3 center, Vector3 dirrection)
+    public static Vector3 GetRandomTargetPosition(Vector3 center, Vector3 direction)
     {
         Vector3 centrForSearch = center; 
 
-        Vector3 direction;
-        if (dirrection == Vector3.zero)
+        Vector3 searchPoint;
+        if (direction == Vector3.zero)
         {
             // Random horizontal direction when none is given; the sample point lies 1000 units
             // from center.
-            direction = centrForSearch + new Vector3(Random.value - 0.5f, 0, Random.value - 0.5f).normalized * 1000;
+            searchPoint = centrForSearch + new Vector3(Random.value - 0.5f, 0, Random.value - 0.5f).normalized * 1000;
         }
         else
         {
-            direction = centrForSearch + dirrection.normalized * 1000;
+            searchPoint = centrForSearch + direction.normalized * 1000;
         }
 
         NavMeshHit hit;
-        if (NavMesh.SamplePosition(direction, out hit, 1000, 8))
+        if (NavMesh.SamplePosition(searchPoint, out hit, 1000, 8))
         {
             return hit.position + hit.normal * 2;
         }
@@ -138,18 +138,18 @@ public class StaticDrivingByRoadsPathBuilder
 
             if (prewPointVector != Vector3.zero)
             {
-                Vector3 tempP = currentDrivePosition - prewPointVector;
-                tempP.Normalize();
-                pathParams.forward = tempP;
+                Vector3 heading = currentDrivePosition - prewPointVector;
+                heading.Normalize();
+                pathParams.forward = heading;
             }
 
             // Stepping back 2 units before the edge search, then adding 2 forward after it, keeps
             // the shifted point level with the original along the path.
             pathParams.position -= pathParams.forward * 2;
 
-            if (FindRoadRightSidePosition(pathParams, out var temp))
+            if (FindRoadRightSidePosition(pathParams, out var rightSide))
             {
-                discretPath[i] = temp + pathParams.forward * 2;
+                discretPath[i] = rightSide + pathParams.forward * 2;
             }
 
             // The stored previous point is the shifted-back probe position, so the next heading is
@@ -236,17 +236,17 @@ public class StaticDrivingByRoadsPathBuilder
     /// </summary>
     private static Vector3[] OptimizePath(Vector3[] path)
     {
-        var path2Idexes = new List<Vector3>();
-        path2Idexes.AddRange(path);
+        var points = new List<Vector3>();
+        points.AddRange(path);
 
         int i = 0;
-        while (i < path2Idexes.Count - 2)
+        while (i < points.Count - 2)
         {
-            var hyp = path2Idexes[i] + (path2Idexes[i + 2] - path2Idexes[i]) / 2;
+            var hyp = points[i] + (points[i + 2] - points[i]) / 2;
 
-            if ((path2Idexes[i + 1] - hyp).magnitude < 2)
+            if ((points[i + 1] - hyp).magnitude < 2)
             {
-                path2Idexes.RemoveAt(i + 1);
+                points.RemoveAt(i + 1);
                 if (i > 0)
                 {
                     i--;
@@ -258,20 +258,20 @@ public class StaticDrivingByRoadsPathBuilder
             }
         }
 
-        for (i = 0; i < path2Idexes.Count - 1; i++)
+        for (i = 0; i < points.Count - 1; i++)
         {
-            Vector3 dir = path2Idexes[i + 1] - path2Idexes[i];
+            Vector3 dir = points[i + 1] - points[i];
 
             if (dir.magnitude < 3)
             {
-                path2Idexes[i] += (dir) / 2;
+                points[i] += (dir) / 2;
                 // After removal the loop still advances, so the merged point is not compared with
                 // its new neighbour.
-                path2Idexes.RemoveAt(i + 1);
+                points.RemoveAt(i + 1);
             }
         }
 
-        return path2Idexes.ToArray();
+        return points.ToArray();
     }
 
     /// <summary>
