@@ -131,7 +131,7 @@ public class DestructibleObject : MonoBehaviour
 
         if (_destroyParticles)
         {
-            var particle = Instantiate(
+            Instantiate(
                 _destroyParticles, transform.position,
                 _destroyEffectRotationIdentity ? Quaternion.identity : transform.rotation);
         }

@@ -146,8 +146,7 @@ public class HulkAIController : MonoBehaviour, IAbilityController
 
     public Ability GetAbility(string id)
     {
-        var ability = _abilities.Find(a => a.AbilityId == id);
-        return ability;
+        return _abilities.Find(a => a.AbilityId == id);
     }
 
     public void InitiliazeAbilities()

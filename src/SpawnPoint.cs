@@ -113,9 +113,7 @@ public class SpawnPoint : MonoBehaviour
             return null;
 
         // Pull unit from the pool
-        EnemyUnit unit = _enemyGenerator.PullUnit(unitType);
-
-        return unit;
+        return _enemyGenerator.PullUnit(unitType);
     }
 
     private void FixedUpdate()

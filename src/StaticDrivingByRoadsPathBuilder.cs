@@ -21,9 +21,8 @@ public class StaticDrivingByRoadsPathBuilder
         NavMeshHit hit;
         position = Vector3.zero;
         normal = Vector3.zero;
-        int walkableMask = areaMask;
 
-        if (NavMesh.SamplePosition(centrForSearch, out hit, radius, walkableMask))
+        if (NavMesh.SamplePosition(centrForSearch, out hit, radius, areaMask))
         {
             if (NavMesh.FindClosestEdge(hit.position, out hit, areaMask))
             {
@@ -62,18 +61,16 @@ public class StaticDrivingByRoadsPathBuilder
     // get random target on navmesh
     public static Vector3 GetRandomTargetPosition(Vector3 center, Vector3 direction)
     {
-        Vector3 centrForSearch = center; 
-
         Vector3 searchPoint;
         if (direction == Vector3.zero)
         {
             // Random horizontal direction when none is given; the sample point lies 1000 units
             // from center.
-            searchPoint = centrForSearch + new Vector3(Random.value - 0.5f, 0, Random.value - 0.5f).normalized * 1000;
+            searchPoint = center + new Vector3(Random.value - 0.5f, 0, Random.value - 0.5f).normalized * 1000;
         }
         else
         {
-            searchPoint = centrForSearch + direction.normalized * 1000;
+            searchPoint = center + direction.normalized * 1000;
         }
 
         NavMeshHit hit;
@@ -104,8 +101,7 @@ public class StaticDrivingByRoadsPathBuilder
 
         NavMesh.CalculatePath(startLocatinForTarget.position, hit.position, 8, path);
 
-        GameObject pathParamsRaw = new GameObject();
-        Transform pathParams = pathParamsRaw.transform;
+        Transform pathParams = new GameObject().transform;
         pathParams.position = startLocatinForTarget.position;
         pathParams.forward = carTransform.forward;
 
