@@ -16,8 +16,8 @@ namespace GameAction
             base.Execute();
             if (!Tutorial.Instance.GetTutorialProgress(key))
             {
-                var obj = Skins.SkinController.Instance.HasNewSkinPoints();
-                if (obj != null)
+                var skinnedObject = Skins.SkinController.Instance.HasNewSkinPoints();
+                if (skinnedObject != null)
                 {
                     Tutorial.Instance.AddTutorial(key, force);
                     Tutorial.Instance.OnStepCompleted += OnTutorialStepCompleted;
