@@ -29,7 +29,7 @@ public class Tutorial : MonoBehaviour
     void Awake()
     {
         _instance = this;
-        _tutorials.AddRange(this.GetComponentsInChildren<TutorialStep>());
+        _tutorials.AddRange(GetComponentsInChildren<TutorialStep>());
     }
 
 
