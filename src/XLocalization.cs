@@ -69,7 +69,7 @@ public static class XLocalization
 			}
 			List<string> lines = langFileRAW.text.Split(lineSeparater, System.StringSplitOptions.None).ToList(); 
 
-			string[] lineSeparator = new string[] {"\t", "|"};
+			string[] fieldSeparator = new string[] {"\t", "|"};
 			// Starts at 1 to skip the header row. Fields are split on tab or '|'. With langIndex
 			// 1, the row "k\ta\tb" maps k to b.
 			for (int i = 1; i < lines.Count; i++)
@@ -77,18 +77,18 @@ public static class XLocalization
 				string line = lines[i];
 				line = line.Replace("\"", string.Empty);
 
-				var keys = line.Split(lineSeparator, System.StringSplitOptions.None).ToArray();
+				var fields = line.Split(fieldSeparator, System.StringSplitOptions.None).ToArray();
 				// Rows without a field for the language are skipped. For a duplicate key, the
 				// first value is kept and an error is logged.
-				if (keys.Length > langIndex + 1)
+				if (fields.Length > langIndex + 1)
 				{
-					if(dictionary.ContainsKey( keys[0]))
+					if(dictionary.ContainsKey( fields[0]))
                     {
-						Debug.LogErrorFormat("Dictionary already contain key: {0}", keys[0]);
+						Debug.LogErrorFormat("Dictionary already contain key: {0}", fields[0]);
                     }
                     else
                     {
-						dictionary.Add(keys[0], keys[langIndex + 1]);
+						dictionary.Add(fields[0], fields[langIndex + 1]);
 					}
 				}
 			}
@@ -161,16 +161,16 @@ public static class XLocalization
 	/// </summary>
 	public static string Get(GameObject currentGameObject,string key)
 	{
-		bool contains = true;
+		bool isNew = true;
 
 		foreach (GameObject lcGameObject in localizeGameObjects)
 		{
 			if (lcGameObject == currentGameObject)
 			{
-				contains = false;
+				isNew = false;
 			}
 		}
-		if (contains)
+		if (isNew)
 		{
 			localizeGameObjects.Add(currentGameObject);
 		}
