@@ -45,37 +45,37 @@ public class XMLNode : Hashtable
         XMLNode node = this;
 
         XMLNodeList nodeList = null;
-        bool ln = false;
+        bool inList = false;
 
         for (int i = 0; i < subPath.Length; i++)
         {
-            Object o;
-            if (ln == true)
+            Object value;
+            if (inList == true)
             {
                 // The step must be a number within the list, or Parse or the indexer throws.
                 node = (XMLNode)nodeList[int.Parse(subPath[i])];
-                o = node;
-                ln = false;
+                value = node;
+                inList = false;
             }
             else
             {
-                o = node[subPath[i]];
-                if (o is System.Collections.ArrayList)
+                value = node[subPath[i]];
+                if (value is System.Collections.ArrayList)
                 {
                     // Lists stored in the tree must be XMLNodeList instances; a plain ArrayList
                     // fails this cast.
-                    nodeList = (XMLNodeList)(o as System.Collections.ArrayList);
-                    ln = true;
+                    nodeList = (XMLNodeList)(value as System.Collections.ArrayList);
+                    inList = true;
                 }
                 else
                 {
-                    return o;
+                    return value;
                 }
             }
         }
 
         // A path ending on a list key returns the list itself.
-        if (ln == true)
+        if (inList == true)
         {
             return nodeList;
         }
