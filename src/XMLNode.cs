@@ -13,7 +13,7 @@ public class XMLNode : Hashtable
     /// элементы в списках указываются их индексом </param>
     public XMLNodeList GetNodeList(string path)
     {
-        return this.GetObject(path) as XMLNodeList;
+        return GetObject(path) as XMLNodeList;
     }
 
     /// <summary>
@@ -22,7 +22,7 @@ public class XMLNode : Hashtable
     /// <param name="path"> путь к нужному узлу,</param>
     public XMLNode GetNode(string path)
     {
-        return this.GetObject(path) as XMLNode;
+        return GetObject(path) as XMLNode;
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ public class XMLNode : Hashtable
     /// </summary>
     public string GetValue(string path)
     {
-        return this.GetObject(path) as string;
+        return GetObject(path) as string;
     }
 
     /// <summary>
@@ -96,7 +96,7 @@ public class XMLNodeList : ArrayList
 	{
         XMLNode item = null;
         // On an empty list, index -1 throws.
-        item = (XMLNode)this[this.Count - 1];
+        item = (XMLNode)this[Count - 1];
 		Remove(item);
 		return item;
 	}
@@ -109,6 +109,6 @@ public class XMLNodeList : ArrayList
 	{
 		Add(item);
 		// Returns the new count, not the index of the added item.
-		return this.Count;
+		return Count;
 	}
 }

@@ -11,11 +11,11 @@ namespace LootBox
 
         public LootItem(LootItemScheme scheme)
         {
-            this.type = scheme.Type;
-            this.sprite = scheme.Sprite;
+            type = scheme.Type;
+            sprite = scheme.Sprite;
             // The int Range excludes its maximum, so amount runs from MinAmount to MaxAmount minus
             // 1, or equals MinAmount when both are equal.
-            this.amount = UnityEngine.Random.Range(scheme.MinAmount, scheme.MaxAmount);
+            amount = UnityEngine.Random.Range(scheme.MinAmount, scheme.MaxAmount);
         }
     }
 }
