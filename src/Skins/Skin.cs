@@ -100,7 +100,7 @@ namespace Skins
                 if (Awailable)
                     return 1f;
                 else
-                    return (float)CurrentPoints / (float)maxPoints;
+                    return (float)CurrentPoints / maxPoints;
             }
         }
 
