@@ -74,9 +74,9 @@ public class NewSkinAllertController : MonoBehaviour
 
         Collider coll = target.GetComponent<Collider>();
         // Subtracting both extents gives the lower-left (min x, min y) corner of the bounds.
-        Vector3 topRightCorner  = coll.bounds.center - new Vector3(coll.bounds.extents.x, coll.bounds.extents.y, 0);
+        Vector3 bottomLeftCorner  = coll.bounds.center - new Vector3(coll.bounds.extents.x, coll.bounds.extents.y, 0);
 
-        allertInstance.transform.position = Camera.main.WorldToScreenPoint(topRightCorner);
+        allertInstance.transform.position = Camera.main.WorldToScreenPoint(bottomLeftCorner);
         allertInstance.SetNewSkinAmount(newSkinAmnout);
         // First sibling draws beneath the other UI under the same parent.
         allertInstance.transform.SetAsFirstSibling();

@@ -145,14 +145,14 @@ namespace LootBox
             
             float randomValue = UnityEngine.Random.Range(0.0f, 1.0f);
 
-            float random = 0;
+            float cumulativeShare = 0;
             for (int i = 0; i < schemes.Count; i++)
             {
-                random += schemes[i].Weight * normalizationParam;
+                cumulativeShare += schemes[i].Weight * normalizationParam;
                 
                 // Float rounding can leave the running total slightly under a roll of 1, which
                 // also ends in the last scheme.
-                if (random >= randomValue)
+                if (cumulativeShare >= randomValue)
                 {
                     return schemes[i];
                 }

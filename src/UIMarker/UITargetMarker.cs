@@ -157,19 +157,19 @@ namespace UIMarker
 
             // This is camera-local space, not viewport space, and a positive z means in front of
             // the camera.
-            Vector3 viewportPos = Camera.main.transform.InverseTransformPoint(newPos);
+            Vector3 cameraLocalPos = Camera.main.transform.InverseTransformPoint(newPos);
 
-            if (viewportPos.z > 0) //For objects in front of camera
+            if (cameraLocalPos.z > 0) //For objects in front of camera
             {
                 transform.localPosition = GetScreenPosition(newPos);
             }
             else //For objects behind camera
             {
                 // For objects behind camera calculating based on virtual point as it is in front of camera to fix objects moving to opposite side problem.
-                viewportPos.z = -viewportPos.z;
+                cameraLocalPos.z = -cameraLocalPos.z;
                 // Mirroring z keeps x and y, so the marker stays on the target's side instead of
                 // flipping across the screen.
-                newPos = Camera.main.transform.TransformPoint(viewportPos);
+                newPos = Camera.main.transform.TransformPoint(cameraLocalPos);
                 var newLocalPos = GetScreenPosition(newPos);
 
                 // The position is centred on the parent, so a negative x means the left half. With
