@@ -50,12 +50,12 @@ public class FontsManager : MonoBehaviour
 
     bool Containts(List<string> ignoredGameObjectsWithNames, GameObject gameObjectIgnored)
     {
-        foreach (string l in ignoredGameObjectsWithNames)
+        foreach (string ignoredName in ignoredGameObjectsWithNames)
         {
             string gameobjectIgnoredName = gameObjectIgnored.name;
             // Matches the exact name, or the name with the "(Clone)" suffix that Unity adds to
             // instantiated copies.
-            if (l == gameobjectIgnoredName || l + "(Clone)" == gameobjectIgnoredName)
+            if (ignoredName == gameobjectIgnoredName || ignoredName + "(Clone)" == gameobjectIgnoredName)
             {
                 return true;
             }

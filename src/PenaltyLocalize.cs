@@ -15,11 +15,11 @@ public class PenaltyLocalize : MonoBehaviour
         // Does nothing without a Text component on the same object.
         if (GetComponent<UnityEngine.UI.Text> () != null)
         {
-            Dictionary<string, object> lp = new Dictionary<string, object>();
+            Dictionary<string, object> variables = new Dictionary<string, object>();
             // The placeholder is replaced by (1 - Penalty) * 100, so a Penalty of 0.75 shows as
             // 25.
-            lp.Add("$PENALTY$", (1 - GameData.Instance.Penalty) * 100);
-            GetComponent<UnityEngine.UI.Text>().text = XLocalization.Get(Key, lp);
+            variables.Add("$PENALTY$", (1 - GameData.Instance.Penalty) * 100);
+            GetComponent<UnityEngine.UI.Text>().text = XLocalization.Get(Key, variables);
 		}
 	}
 }

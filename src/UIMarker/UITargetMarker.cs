@@ -292,11 +292,11 @@ namespace UIMarker
 
         void FindPlayer()
         {
-            GameObject p = GameObject.FindGameObjectWithTag("Player");
+            GameObject playerObject = GameObject.FindGameObjectWithTag("Player");
 
-            if (p != null)
+            if (playerObject != null)
             {
-                player = p.transform;
+                player = playerObject.transform;
             }
         }
 
