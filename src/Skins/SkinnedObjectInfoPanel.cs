@@ -122,8 +122,7 @@ namespace Skins
         {
             var skin = (selected as SkinInfo).InfoTarget;
 
-            var result = SkinController.Instance.SetSkin(infoTarget.Key, skin.Key);
-            if (result)
+            if (SkinController.Instance.SetSkin(infoTarget.Key, skin.Key))
             {
                 Debug.Log("Skin changing completed sucessfully");
             }

@@ -333,9 +333,7 @@ namespace UIMarker
 
             // Shifts so that (0,0) is the parent's centre, which matches localPosition only with a
             // centred parent pivot.
-            var clampedScreenPos = new Vector3(clampedX - (parentRect.rect.width / 2), clampedY - (parentRect.rect.height / 2), clampedZ);
-
-            return clampedScreenPos;
+            return new Vector3(clampedX - (parentRect.rect.width / 2), clampedY - (parentRect.rect.height / 2), clampedZ);
         }
 
         void OnEnable()
