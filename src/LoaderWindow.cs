@@ -39,8 +39,8 @@ public class LoaderWindow : Window
 		if (SceneManager.GetActiveScene().name == "Level1")
 		{
 			float requiredEnergyCount = GameData.Instance.GetRequiredEnergyCount(GameData._childLevels);
-			// Stored energy as a percentage of the energy required for the last child level, e.g. 30 of 120 shows
-			// "25%".
+			// Stored energy as a percentage of the energy required for the last child level, e.g. 30
+			// of 120 shows "25%".
 			float energyPercent = Game.StoredEnergy / requiredEnergyCount * 100f;
 
 			_customInfoPanel.gameObject.SetActive(true);
